@@ -45,8 +45,8 @@ namespace Oscilloscope
       // Port 5000 is fixed, and Address must be set before calling.
       if (!this.ProtocolProcessor.Connect(this.Address, (ushort)5000))
       {
-        System.Windows.Forms.MessageBox.Show(Oscilloscope.ResourceMain.ConnectionFailed,
-          Oscilloscope.ResourceMain.ConnectionFailedCaption, MessageBoxButtons.OK, MessageBoxIcon.Error);
+        System.Windows.Forms.MessageBox.Show(ResourceMain.ConnectionFailed,
+          ResourceMain.ConnectionFailedCaption, MessageBoxButtons.OK, MessageBoxIcon.Error);
         return false;
       }
 
@@ -83,34 +83,34 @@ namespace Oscilloscope
         if (protocolType != 20130712)
         {
           if (protocolType == 20120207)
-            System.Windows.Forms.MessageBox.Show(Oscilloscope.ResourceMain.OldProtocol, 
-              Oscilloscope.ResourceMain.OldProtocolCaption, MessageBoxButtons.OK, MessageBoxIcon.Error);
+            System.Windows.Forms.MessageBox.Show(ResourceMain.OldProtocol, 
+              ResourceMain.OldProtocolCaption, MessageBoxButtons.OK, MessageBoxIcon.Error);
           else
-            System.Windows.Forms.MessageBox.Show(Oscilloscope.ResourceMain.UnexpectedClient,
-              Oscilloscope.ResourceMain.UnexpectedClientCaption, MessageBoxButtons.OK, MessageBoxIcon.Error);
+            System.Windows.Forms.MessageBox.Show(ResourceMain.UnexpectedClient,
+              ResourceMain.UnexpectedClientCaption, MessageBoxButtons.OK, MessageBoxIcon.Error);
           return false;
         }
       }
       else
       {
-        System.Windows.Forms.MessageBox.Show(Oscilloscope.ResourceMain.UnexpectedResponse, 
-          Oscilloscope.ResourceMain.UnexpectedResponseCaption, MessageBoxButtons.OK, MessageBoxIcon.Error);
+        System.Windows.Forms.MessageBox.Show(ResourceMain.UnexpectedResponse, 
+          ResourceMain.UnexpectedResponseCaption, MessageBoxButtons.OK, MessageBoxIcon.Error);
         return false;
       }
       
       response = this.ProtocolProcessor.GetProtocolRevision(ref protocolRevision);
       if (response != ProtocolProcessor.ProtocolReponses.RSP_OK)
       {
-        System.Windows.Forms.MessageBox.Show(Oscilloscope.ResourceMain.UnexpectedResponse, 
-          Oscilloscope.ResourceMain.UnexpectedResponseCaption, MessageBoxButtons.OK, MessageBoxIcon.Error);
+        System.Windows.Forms.MessageBox.Show(ResourceMain.UnexpectedResponse, 
+          ResourceMain.UnexpectedResponseCaption, MessageBoxButtons.OK, MessageBoxIcon.Error);
         return false;
       }
 
       // Check target compatibility
       if (!this.CmdGetTargetVersion(ref target))
       {
-        System.Windows.Forms.MessageBox.Show(Oscilloscope.ResourceMain.UnexpectedResponse, 
-          Oscilloscope.ResourceMain.UnexpectedResponseCaption, MessageBoxButtons.OK, MessageBoxIcon.Error);
+        System.Windows.Forms.MessageBox.Show(ResourceMain.UnexpectedResponse, 
+          ResourceMain.UnexpectedResponseCaption, MessageBoxButtons.OK, MessageBoxIcon.Error);
         return false; 
       }
         
@@ -118,8 +118,8 @@ namespace Oscilloscope
       // buffer size in the acquisition limits.
       if (this.TargetVersion.BoardMajor != target.BoardMajor || this.TargetVersion.BoardMinor != target.BoardMinor)
       {
-        System.Windows.Forms.MessageBox.Show(Oscilloscope.ResourceMain.IncorrectTarget, 
-          Oscilloscope.ResourceMain.IncorrectTargetCaption, MessageBoxButtons.OK, MessageBoxIcon.Error);
+        System.Windows.Forms.MessageBox.Show(ResourceMain.IncorrectTarget, 
+          ResourceMain.IncorrectTargetCaption, MessageBoxButtons.OK, MessageBoxIcon.Error);
         return false; 
       }
 
@@ -135,7 +135,7 @@ namespace Oscilloscope
     public void GetConversionCoeffs(ref double coeffA, ref double coeffB)
     {
       if (this.AcquisitionDefines == null)
-        throw new Exception(Oscilloscope.ResourceMain.InternalError + this.GetType().Name + "." + System.Reflection.MethodBase.GetCurrentMethod().Name + ": AcquisitionDefines == null");
+        throw new Exception(ResourceMain.InternalError + this.GetType().Name + "." + System.Reflection.MethodBase.GetCurrentMethod().Name + ": AcquisitionDefines == null");
 
       double maxValueAD, minValueAD;
       if (this.AcquisitionDefines.Signed)

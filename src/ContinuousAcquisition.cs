@@ -27,7 +27,7 @@ namespace Oscilloscope
     //-----------------------------------------------------------------------------
     public double SamplingTime { get; set; }
     //-----------------------------------------------------------------------------
-    public DelegateDisconnect OnDisconnect { get; set; }
+    public Oscilloscope.DelegateDisconnect OnDisconnect { get; set; }
     //-----------------------------------------------------------------------------
     public Form CallbackForm { get; set; }
     //-----------------------------------------------------------------------------

@@ -1,7 +1,6 @@
 using System;
 using System.Net;
 using System.Windows.Forms;
-using Oscilloscope.Properties;
 
 
 namespace Oscilloscope

@@ -5,12 +5,16 @@ using System.IO.Ports;
 
 namespace Oscilloscope
 {
-    class ProtocolDefines
+    class Constants
     {
-        public const uint BufferSize = 32768U;
-        public const byte StartOfFrame = 0xAA;
-        public const byte EndOfFrame = 0xBB;
-        public const byte EscapeByte = 0x1B;
+        public const uint DATA_FRAME_LENGTH = 32768U;
+        public const byte DATA_START_TOKEN = 0xAA;
+        public const byte DATA_END_TOKEN = 0xBB;
+        public const byte DATA_ESCAPE_TOKEN = 0x1B;
+        /// <summary>
+        /// The two CRC bytes that close every frame.
+        /// </summary>
+        public const uint DATA_CHECK_LENGTH = 2U;
     }
 
     abstract class ProtocolMedia

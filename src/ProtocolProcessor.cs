@@ -94,7 +94,7 @@ namespace Oscilloscope
         }
 
         /****************************************************************************/
-        public bool Connect(object[] parameters)
+        public bool Connect(params object[] parameters)
         {
             return PreProcessor.Connect(parameters);
         }

@@ -8,6 +8,11 @@ using Oscilloscope;
 namespace Oscilloscope
 {
     /// <summary>
+    /// The ComboBoxType index and the type byte that SignalGenerator draws and sends.
+    /// </summary>
+    enum SignalType { SINE, SQUARE, TRIANGULAR }
+
+    /// <summary>
     /// Holds the preview image and settings for two generator channels; each per-channel array is
     /// indexed by channel 0 or 1 and starts with two entries.
     /// </summary>

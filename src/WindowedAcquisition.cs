@@ -15,7 +15,7 @@ namespace Oscilloscope
         private const ushort NumSamplesPerGetCommand = 1000; // must be 1000 (see protocol description)
 
         public System.Windows.Forms.Form CallbackForm { get; set; }
-        public DelegateDisconnect OnDisconnect { get; set; }
+        public Oscilloscope.DelegateDisconnect OnDisconnect { get; set; }
 
         public uint NumTimeDivisions { get; set; }
         public double SecByDivision { get; set; }
