@@ -1,0 +1,49 @@
+using System.Drawing;
+using System.Linq;
+using System.Net;
+using System.Windows.Forms;
+using Xunit;
+
+[assembly: CollectionBehavior(DisableTestParallelization = true)]
+
+namespace Oscilloscope.Tests
+{
+    public class WindowTests
+    {
+        // Each window opens with its layout resources: every control lies inside its parent and no
+        // two siblings overlap, which fails when a window's resources or an entry are missing.
+        [Fact]
+        public void EachWindowOpensLaidOut()
+        {
+            var target = new TargetVersion { BoardMajor = 2, BoardMinor = 0 };
+            Form[] forms =
+            {
+                new FormMain(), new FormAbout(), new FormIPSettings(), new FormChangeIP(new Connection(), IPAddress.Loopback),
+                new FormPreferences { TargetVersion = target }, new FormTargetInfo(target), new FormUnhandledException()
+            };
+            foreach (Form form in forms)
+            {
+                form.Show();
+                Application.DoEvents();
+                Assert.False(string.IsNullOrEmpty(form.Text), form.Name);
+                AssertLaidOut(form);
+                form.Dispose();
+            }
+        }
+
+        private static void AssertLaidOut(Control parent)
+        {
+            Control[] children = parent.Controls.Cast<Control>().Where(c => c.Visible && c.Name != "" && !(c is ToolStrip) && !(c is TabPage)).ToArray();
+            foreach (Control child in children)
+            {
+                Assert.True(parent.ClientRectangle.Contains(child.Bounds), parent.Name + " / " + child.Name + " " + child.Bounds);
+                foreach (Control other in children.Where(c => c != child))
+                    Assert.False(child.Bounds.IntersectsWith(other.Bounds), child.Name + " overlaps " + other.Name);
+                AssertLaidOut(child);
+            }
+            if (parent is TabControl)
+                foreach (Control page in parent.Controls)
+                    AssertLaidOut(page);
+        }
+    }
+}
