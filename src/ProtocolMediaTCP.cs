@@ -91,9 +91,11 @@ namespace Oscilloscope
         {
             try
             {
-                // Read may return fewer bytes than asked for, or 0 when the peer closes; rspSize
-                // is overwritten with the count actually read.
+                // Read may return fewer bytes than asked for; rspSize is overwritten with the count
+                // actually read. 0 means the peer closed the link, which is a failed receive.
                 rspSize = (uint)ClientStream.Read(response, 0, (int)rspSize);
+                if (rspSize == 0)
+                    return false;
             }
             catch (SocketException)
             {
