@@ -198,9 +198,8 @@ namespace Oscilloscope
             ref UInt32 numSamples)
         {
             // The layout is opcode(1), channel mask(1), trigger channel as Int16(2), then 3
-            // doubles, which comes to 27 bytes. The Int16 written at offset 2 sits across the mask
-            // byte and the next byte, so the last double runs to byte 28.
-            byte[] cmd = new byte[1 + 2 + 8 * 3];
+            // doubles, which comes to 28 bytes.
+            byte[] cmd = new byte[1 + 1 + 2 + 8 * 3];
             
             cmd[0] = (byte)ProtocolCommands.CMD_START_WINDOWED_ACQUISITION;
             cmd[1] = GetChannelMask(channelList);
@@ -212,7 +211,7 @@ namespace Oscilloscope
             byte[] rsp = null;
             UInt32 rspSize = 0;
 
-            PreProcessor.ExecuteCommand(cmd, 1 + 2 + 8 * 3, ref rsp, ref rspSize);
+            PreProcessor.ExecuteCommand(cmd, 1 + 1 + 2 + 8 * 3, ref rsp, ref rspSize);
 
             if (rspSize == 0)
             {
