@@ -75,6 +75,7 @@ namespace Oscilloscope
             {
                 // Don't close this form!
                 DialogResult = DialogResult.None;
+                e.Cancel = true;
             }
         }
 

@@ -593,6 +593,7 @@ namespace Oscilloscope
             formIP.Address = Address;
             formIP.Connection = Connection;
             formIP.Connected = Connected;
+            Connection.TargetVersion = ShadowMemory.Target;
 
             // Suppresses the "connection lost" message while the dialog and any forced disconnect
             // run. It is set back to true at the end.
@@ -609,6 +610,9 @@ namespace Oscilloscope
                 {
                     System.Threading.Thread.Sleep(100);
                 }
+                // A loss that the old link reported before it was closed is handled now, while
+                // disconnected, and not against the new connection below.
+                Application.DoEvents();
             }
             
             if (formIP.DialogResult == DialogResult.OK)
