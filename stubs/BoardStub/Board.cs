@@ -109,9 +109,9 @@ namespace BoardStub
                 {
                     // The board restarts at its new address.
                     Listener.Stop();
-                    Address = moveTo;
-                    Listener = new TcpListener(Address, Port);
+                    Listener = new TcpListener(moveTo, Port);
                     Listener.Start();
+                    Address = moveTo;
                 }
             }
         }

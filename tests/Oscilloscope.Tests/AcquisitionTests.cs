@@ -24,17 +24,17 @@ namespace Oscilloscope.Tests
         }
 
         /// <summary>
-        /// Output A at 1 kHz sine, 1 V around 1.5 V; input 1A at 500 mV/div triggered at 1.5 V, as
+        /// Output A a sine of 1 V around 1.5 V; input 1A at 500 mV/div triggered at 1.5 V, as
         /// FormMain sets them, then Start and Update until the trace is in the grid.
         /// </summary>
-        private void AcquireAndDraw(double secByDivision)
+        private void AcquireAndDraw(double frequency, double secByDivision)
         {
             using (Form form = new Form())
             {
                 form.CreateControl();
                 IntPtr handle = form.Handle;
                 Connection connection = ConnectionTests.Connect();
-                Assert.True(connection.CmdStartSignalGeneration(new[] { true, false }, new byte[] { 0, 0 }, new[] { 1000.0, 0 },
+                Assert.True(connection.CmdStartSignalGeneration(new[] { true, false }, new byte[] { 0, 0 }, new[] { frequency, 0 },
                     new[] { 1.0, 0 }, new[] { 1.5, 0 }, new[] { 0.5, 0 }, new[] { 0.0, 0 }));
                 var oscilloscope = new Oscilloscope(723, 406, connection, connection.TargetVersion);
                 oscilloscope.CallbackForm = form;
@@ -71,13 +71,13 @@ namespace Oscilloscope.Tests
         [Fact]
         public void WindowedModeDrawsTheTriggeredFrame()
         {
-            AcquireAndDraw(0.0002);
+            AcquireAndDraw(1000, 0.0002);
         }
 
         [Fact]
         public void ContinuousModeDrawsTheSweep()
         {
-            AcquireAndDraw(0.2);
+            AcquireAndDraw(1, 0.2);
         }
 
         [Fact]

@@ -32,12 +32,13 @@ namespace Oscilloscope.Tests
         internal static bool WaitFor(Func<bool> condition, int milliseconds)
         {
             Stopwatch watch = Stopwatch.StartNew();
-            while (!condition() && watch.ElapsedMilliseconds < milliseconds)
+            bool holds;
+            while (!(holds = condition()) && watch.ElapsedMilliseconds < milliseconds)
             {
                 Application.DoEvents();
                 System.Threading.Thread.Sleep(20);
             }
-            return condition();
+            return holds;
         }
 
         [Fact]
@@ -71,6 +72,19 @@ namespace Oscilloscope.Tests
                 connection.Disconnect();
                 Board.Start();
             }
+        }
+
+        [Fact]
+        public void AddressChangeMovesTheBoardAndANonLocalAddressIsRefused()
+        {
+            Connection connection = Connect();
+            Assert.False(connection.CmdSetNewIpAddress(IPAddress.Parse("192.0.2.1")));
+            Assert.True(connection.CmdSetNewIpAddress(IPAddress.Parse("127.0.0.2")));
+            connection.Disconnect();
+            Assert.True(WaitFor(() => Board.Address.Equals(IPAddress.Parse("127.0.0.2")), 2000));
+            var moved = new Connection { Address = "127.0.0.2", TargetVersion = new TargetVersion { BoardMajor = 2, BoardMinor = 0 } };
+            Assert.True(moved.Connect());
+            moved.Disconnect();
         }
 
         [Fact]

@@ -31,6 +31,42 @@ namespace Oscilloscope.Tests
             }
         }
 
+        [Fact]
+        public void IPSettingsOkKeepsTheTypedAddress()
+        {
+            using (var form = new FormIPSettings { Address = "127.0.0.1" })
+            {
+                form.Show();
+                form.Controls.Find("TextBoxAddress", true)[0].Text = "127.0.0.5";
+                ((Button)form.Controls.Find("ButtonOK", true)[0]).PerformClick();
+                Assert.Equal("127.0.0.5", form.Address);
+            }
+        }
+
+        [Fact]
+        public void AboutShowsTheProgramVersion()
+        {
+            using (var form = new FormAbout())
+            {
+                System.Version version = typeof(FormAbout).Assembly.GetName().Version;
+                Assert.Equal("Oscilloscope - Version " + version.Major + "." + version.Minor + "." + version.Build,
+                    form.Controls.Find("LabelVersion", true)[0].Text);
+            }
+        }
+
+        [Fact]
+        public void ErrorReportShowsMessageVersionAndLocation()
+        {
+            using (var form = new FormUnhandledException { ErrorMessage = "boom", ProgramVersion = "Oscilloscope 1.0.0", ErrorLocation = "at Here", WillExit = true })
+            {
+                form.Show();
+                Application.DoEvents();
+                Assert.Equal(new[] { "boom", "Oscilloscope 1.0.0", "at Here", "The program will exit." },
+                    new[] { "TextBoxErrorMessage", "TextBoxSoftwareVersion", "TextBoxErrorLocation", "LabelExecutionInform" }
+                        .Select(name => form.Controls.Find(name, true)[0].Text));
+            }
+        }
+
         private static void AssertLaidOut(Control parent)
         {
             Control[] children = parent.Controls.Cast<Control>().Where(c => c.Visible && c.Name != "" && !(c is ToolStrip) && !(c is TabPage)).ToArray();
