@@ -78,8 +78,7 @@ namespace BoardStub
             Listener.Stop();
             if (Client != null)
                 Client.Close();
-            if (Thread != Thread.CurrentThread)
-                Thread.Join();
+            Thread.Join();
         }
 
         private void Serve()
