@@ -115,46 +115,31 @@ namespace BoardStub
             }
         }
 
-        /// <summary>Reads frames until the client leaves; returns the new address after a change.</summary>
+        /// <summary>
+        /// Reads frames with the program's own frame parser until the client leaves; returns the new
+        /// address after a change. The program sends one command at a time.
+        /// </summary>
         private IPAddress ServeClient(NetworkStream stream)
         {
-            List<byte> frame = null;
-            bool escape = false;
+            ResponseTranslator frame = new ResponseTranslator();
             byte[] buffer = new byte[4096];
             int read;
             while ((read = stream.Read(buffer, 0, buffer.Length)) > 0)
             {
-                for (int i = 0; i < read; i++)
+                if (!frame.ProcessResponseBytes(buffer, (uint)read))
+                    continue;
+                if (frame.VerifyCRC())
                 {
-                    byte b = buffer[i];
-                    if (b == Constants.DATA_START_TOKEN)
-                        frame = new List<byte>();
-                    else if (frame == null)
-                        continue;
-                    else if (escape)
-                    {
-                        frame.Add((byte)~b);
-                        escape = false;
-                    }
-                    else if (b == Constants.DATA_ESCAPE_TOKEN)
-                        escape = true;
-                    else if (b != Constants.DATA_END_TOKEN)
-                        frame.Add(b);
-                    else
-                    {
-                        byte[] body = frame.ToArray();
-                        frame = null;
-                        if (body.Length < 5 || CRC.CRC16(body, (uint)body.Length - 2) != BitConverter.ToUInt16(body, body.Length - 2))
-                            continue;
-                        byte[] command = new byte[body.Length - 4];
-                        Array.Copy(body, 2, command, 0, command.Length);
-                        IPAddress moveTo;
-                        byte[] reply = Execute(command, out moveTo);
-                        Send(stream, body[0], body[1], reply);
-                        if (moveTo != null)
-                            return moveTo;
-                    }
+                    byte sequence0 = frame.Response[0], sequence1 = frame.Response[1];
+                    frame.Trim();
+                    byte[] command = new byte[frame.RspSize];
+                    Array.Copy(frame.Response, command, command.Length);
+                    IPAddress moveTo;
+                    Send(stream, sequence0, sequence1, Execute(command, out moveTo));
+                    if (moveTo != null)
+                        return moveTo;
                 }
+                frame.Reset();
             }
             return null;
         }
