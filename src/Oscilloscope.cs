@@ -264,8 +264,10 @@ namespace Oscilloscope
                     if(ContinuousSamples != null)
                     {
                         // Replay starts at index 0 so the stored samples are drawn again from the
-                        // left edge.
+                        // left edge, seeding the trace start as after a start.
                         ContinuousSamplesIndex = 0;
+                        LastX = -1;
+                        LastY = Enumerable.Repeat<int>(-1, 4).ToArray();
                         DrawContinuousSamples(ContinuousSamples, ContinuousSamplesFilledCount, ContinuousSamplesChannelList);
                     }
                     DrawGrid();

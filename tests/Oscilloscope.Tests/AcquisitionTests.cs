@@ -55,6 +55,10 @@ namespace Oscilloscope.Tests
                 oscilloscope.Stop();
                 connection.Disconnect();
                 Assert.True(drawn);
+                // A redraw after Stop replays the stored samples and draws the same trace again.
+                int stoppedPixels = CountPixels(oscilloscope.DisplayBuffer, Color.Red);
+                oscilloscope.Update();
+                Assert.Equal(stoppedPixels, CountPixels(oscilloscope.DisplayBuffer, Color.Red));
             }
         }
 
