@@ -268,7 +268,10 @@ namespace Oscilloscope
                         ContinuousSamplesIndex = 0;
                         LastX = -1;
                         LastY = Enumerable.Repeat<int>(-1, 4).ToArray();
-                        DrawContinuousSamples(ContinuousSamples, ContinuousSamplesFilledCount, ContinuousSamplesChannelList);
+                        // The replayed samples are not new, so the filled count must not grow.
+                        uint FilledCount = ContinuousSamplesFilledCount;
+                        DrawContinuousSamples(ContinuousSamples, FilledCount, ContinuousSamplesChannelList);
+                        ContinuousSamplesFilledCount = FilledCount;
                     }
                     DrawGrid();
                     DrawChannelsOffsetAndTriggerLevel();

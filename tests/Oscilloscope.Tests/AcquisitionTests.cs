@@ -55,10 +55,13 @@ namespace Oscilloscope.Tests
                 oscilloscope.Stop();
                 connection.Disconnect();
                 Assert.True(drawn);
-                // A redraw after Stop replays the stored samples and draws the same trace again.
+                // Each redraw after Stop replays the stored samples and draws the same trace again.
                 int stoppedPixels = CountPixels(oscilloscope.DisplayBuffer, Color.Red);
-                oscilloscope.Update();
-                Assert.Equal(stoppedPixels, CountPixels(oscilloscope.DisplayBuffer, Color.Red));
+                for (int redraw = 0; redraw < 2; redraw++)
+                {
+                    oscilloscope.Update();
+                    Assert.Equal(stoppedPixels, CountPixels(oscilloscope.DisplayBuffer, Color.Red));
+                }
             }
         }
 
