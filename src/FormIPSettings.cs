@@ -110,8 +110,20 @@ namespace Oscilloscope
                 return;
             }
 
+            // A name that no longer resolves to an IPv4 address leaves nothing to change.
+            IPAddress currentIP = TryToResolveIP(CurrentAddress);
+            if (currentIP == null)
+            {
+                MessageBox.Show(ResourceMain.InvalidIP, ResourceMain.Error);
+                if (InitialConnectionState == false)
+                {
+                    Disconnect();
+                }
+                return;
+            }
+
             // Open Current Address
-            FormChangeIP formChangeIp = new FormChangeIP(this.Connection, TryToResolveIP(CurrentAddress));
+            FormChangeIP formChangeIp = new FormChangeIP(this.Connection, currentIP);
 
             // Show Change IP dialog
             formChangeIp.ShowDialog();
@@ -161,8 +173,7 @@ namespace Oscilloscope
 
         /// <summary>
         /// A literal address is returned as parsed. A name is resolved and the first IPv4 entry is
-        /// returned, or null if there is none. Dns.GetHostEntry throws when the name cannot be
-        /// resolved.
+        /// returned, or null if there is none or the name cannot be resolved.
         /// </summary>
         private IPAddress TryToResolveIP(String Address)
         {
@@ -174,7 +185,15 @@ namespace Oscilloscope
             }
 
             // Resolve domain name
-            IPHostEntry ipHostInfo = Dns.GetHostEntry(Address);
+            IPHostEntry ipHostInfo;
+            try
+            {
+                ipHostInfo = Dns.GetHostEntry(Address);
+            }
+            catch (SocketException)
+            {
+                return null;
+            }
             foreach (IPAddress address in ipHostInfo.AddressList)
             {
                 if (address.AddressFamily == AddressFamily.InterNetwork)

@@ -1,5 +1,7 @@
 using System;
+using System.Collections.Generic;
 using System.Diagnostics;
+using System.Linq;
 using System.Net;
 using System.Windows.Forms;
 using BoardStub;
@@ -39,6 +41,26 @@ namespace Oscilloscope.Tests
                 System.Threading.Thread.Sleep(20);
             }
             return holds;
+        }
+
+        /// <summary>Runs the action, closing each message box that it shows; returns their captions.</summary>
+        internal static List<string> AnsweringMessageBoxes(Action action)
+        {
+            var boxes = new List<Form>();
+            using (var timer = new Timer { Interval = 100 })
+            {
+                timer.Tick += (sender, e) =>
+                {
+                    foreach (Form box in Application.OpenForms.Cast<Form>().Where(f => f.GetType().DeclaringType == typeof(MessageBox) && !boxes.Contains(f)).ToArray())
+                    {
+                        boxes.Add(box);
+                        box.Close();
+                    }
+                };
+                timer.Start();
+                action();
+            }
+            return boxes.Select(box => box.Text).ToList();
         }
 
         [Fact]

@@ -44,6 +44,17 @@ namespace Oscilloscope.Tests
         }
 
         [Fact]
+        public void ChangingTheKitAddressOfANameThatDoesNotResolveShowsInvalidAddress()
+        {
+            using (var form = new FormIPSettings { Address = "board.invalid", Connected = true, Connection = new Connection() })
+            {
+                form.Show();
+                var button = (Button)form.Controls.Find("ButtonChangeKitSettings", true)[0];
+                Assert.Equal(new[] { ResourceMain.Error }, ConnectionTests.AnsweringMessageBoxes(button.PerformClick));
+            }
+        }
+
+        [Fact]
         public void AboutShowsTheProgramVersion()
         {
             using (var form = new FormAbout())
