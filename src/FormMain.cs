@@ -521,9 +521,8 @@ namespace Oscilloscope
 
         private void OnSignalGeneratorStartStop(object sender, EventArgs e)
         {
-            // At least one output channel must be enabled. The guard applies to both starting and
-            // stopping.
-            if (ShadowMemory.OutputChannelList.Where(x => x).Count() == 0)
+            // At least one output channel must be enabled to start. Stopping is always allowed.
+            if (!SignalGeneratorRunning && ShadowMemory.OutputChannelList.Where(x => x).Count() == 0)
             {
                 MessageBox.Show(ResourceMain.MissingChannel,
                                     ResourceMain.MissingChannelCaption, MessageBoxButtons.OK,

@@ -7,12 +7,12 @@ namespace Oscilloscope.Tests
 {
     public class FormMainTests
     {
-        private static T Field<T>(object form, string name)
+        internal static T Field<T>(object form, string name)
         {
             return (T)form.GetType().GetField(name, BindingFlags.NonPublic | BindingFlags.Instance).GetValue(form);
         }
 
-        private static FormMain Open()
+        internal static FormMain Open()
         {
             var form = new FormMain();
             form.Show();

@@ -1,7 +1,10 @@
 using System;
+using System.Collections.Generic;
 using System.Drawing;
 using System.Linq;
 using System.Net;
+using System.Reflection;
+using System.Windows.Forms;
 using BoardStub;
 using Xunit;
 
@@ -33,6 +36,44 @@ namespace Oscilloscope.Tests
             {
                 board.Stop();
             }
+        }
+
+        [Fact]
+        public void UncheckingTheLastOutputOfTheRunningGeneratorStopsItWithOneWarning()
+        {
+            FormMain form = FormMainTests.Open();
+            TargetVersion target = FormMainTests.Field<ShadowMemory>(form, "ShadowMemory").Target;
+            var board = new Board(IPAddress.Loopback, target.BoardMajor, target.BoardMinor);
+            board.Start();
+            var outputs = FormMainTests.Field<CheckedListBox>(form, "CheckedListBoxOutputChannel");
+            bool[] wereChecked = { outputs.GetItemChecked(0), outputs.GetItemChecked(1) };
+            List<string> warnings;
+            bool running;
+            try
+            {
+                typeof(FormMain).GetField("Address", BindingFlags.NonPublic | BindingFlags.Instance).SetValue(form, "127.0.0.1");
+                FormMainTests.Field<ToolStripButton>(form, "ToolStripButtonConnect").PerformClick();
+                FormMainTests.Field<TabControl>(form, "TabControlMain").SelectedIndex = 1;
+                outputs.SetItemChecked(0, true);
+                outputs.SetItemChecked(1, false);
+                FormMainTests.Field<ToolStripButton>(form, "ToolStripButtonStart").PerformClick();
+                Assert.True(FormMainTests.Field<bool>(form, "SignalGeneratorRunning"));
+
+                warnings = ConnectionTests.AnsweringMessageBoxes(() => outputs.SetItemChecked(0, false));
+                running = FormMainTests.Field<bool>(form, "SignalGeneratorRunning");
+            }
+            finally
+            {
+                ConnectionTests.AnsweringMessageBoxes(() =>
+                {
+                    outputs.SetItemChecked(0, wereChecked[0]);
+                    outputs.SetItemChecked(1, wereChecked[1]);
+                    form.Close();
+                });
+                board.Stop();
+            }
+            Assert.Equal(new[] { ResourceMain.MissingChannelCaption }, warnings);
+            Assert.False(running);
         }
 
         /// <summary>Input 1A, which reads output A, through the board's continuous acquisition.</summary>
