@@ -15,8 +15,9 @@ namespace Oscilloscope
 
         ProtocolMedia Media;
         /// <summary>
-        /// Written into every outgoing frame and compared against the echo in each reply; reset to
-        /// 0 on each new connection.
+        /// Written into every outgoing frame and advanced for the next command, so that a late
+        /// reply to an earlier command does not pass for the answer; reset to 0 on each new
+        /// connection.
         /// </summary>
         ushort SequenceNumber;
 
@@ -83,8 +84,13 @@ namespace Oscilloscope
         public void ExecuteCommand(byte[] command, uint cmdSize, ref byte[] response, ref uint rspSize)
         {
             // Wraps the raw command in a sequence number and CRC, then escapes it and adds start
-            // and end tokens before any send.
-            TranslateCommand(ref command, ref cmdSize);
+            // and end tokens before any send. The reply must echo the number this command carries.
+            ushort sequenceNumber;
+            lock (thisLock)
+            {
+                TranslateCommand(ref command, ref cmdSize);
+                sequenceNumber = SequenceNumber++;
+            }
 
             // rspSize stays 0 unless a reply passes the CRC and sequence checks; callers read 0 as
             // a communication error.
@@ -136,7 +142,7 @@ namespace Oscilloscope
                             {
                                 // A frame with a good CRC but the wrong sequence number is dropped
                                 // and the next frame is read, which skips stale replies.
-                                if (RspTranslator.VerifySequenceNumber(SequenceNumber))
+                                if (RspTranslator.VerifySequenceNumber(sequenceNumber))
                                 {
                                     RspTranslator.Trim();
 

@@ -144,7 +144,7 @@ namespace BoardStub
             return null;
         }
 
-        private static void Send(NetworkStream stream, byte sequence0, byte sequence1, byte[] reply)
+        public static void Send(NetworkStream stream, byte sequence0, byte sequence1, byte[] reply)
         {
             byte[] body = new byte[reply.Length + 4];
             body[0] = sequence0;

@@ -1,5 +1,9 @@
 using System.Linq;
+using System.Net;
+using System.Net.Sockets;
 using System.Text;
+using System.Threading;
+using BoardStub;
 using Xunit;
 
 namespace Oscilloscope.Tests
@@ -28,6 +32,57 @@ namespace Oscilloscope.Tests
             translator.Reset();
             Assert.True(translator.ProcessResponseBytes(frame, (uint)frame.Length));
             Assert.False(translator.VerifyCRC());
+        }
+
+        /// <summary>
+        /// A board on a free port that answers the n-th command with the n-th list of replies, each
+        /// 100 ms after the last and echoing the command's sequence number; returns the processor
+        /// connected to it.
+        /// </summary>
+        private static ProtocolProcessor ScriptedBoard(params byte[][][] replies)
+        {
+            var listener = new TcpListener(IPAddress.Loopback, 0);
+            listener.Start();
+            new Thread(() =>
+            {
+                using (TcpClient client = listener.AcceptTcpClient())
+                {
+                    NetworkStream stream = client.GetStream();
+                    foreach (byte[][] commandReplies in replies)
+                    {
+                        var command = new ResponseTranslator();
+                        byte[] buffer = new byte[256];
+                        int read;
+                        while ((read = stream.Read(buffer, 0, buffer.Length)) > 0 && !command.ProcessResponseBytes(buffer, (uint)read))
+                        {
+                        }
+                        if (read == 0)
+                            break;
+                        foreach (byte[] reply in commandReplies)
+                        {
+                            Thread.Sleep(100);
+                            Board.Send(stream, command.Response[0], command.Response[1], reply);
+                        }
+                    }
+                }
+                listener.Stop();
+            }) { IsBackground = true }.Start();
+            var processor = new ProtocolProcessor(ProtocolProcessor.MediaType.MediaTypeTCP, new KeepAliveThread(null));
+            Assert.True(processor.Connect("127.0.0.1", (ushort)((IPEndPoint)listener.LocalEndpoint).Port));
+            return processor;
+        }
+
+        [Fact]
+        public void ALateReplyToTheLastCommandIsNotTakenForTheNext()
+        {
+            byte[] typeOne = { 0, 1, 0, 0, 0 }, typeTwo = { 0, 2, 0, 0, 0 };
+            ProtocolProcessor processor = ScriptedBoard(new[] { typeOne, typeOne }, new[] { typeTwo });
+            uint type = 0;
+            Assert.Equal(ProtocolProcessor.ProtocolReponses.RSP_OK, processor.GetProtocolType(ref type));
+            Assert.Equal(1u, type);
+            Assert.Equal(ProtocolProcessor.ProtocolReponses.RSP_OK, processor.GetProtocolType(ref type));
+            Assert.Equal(2u, type);
+            processor.Disconnect();
         }
     }
 }
