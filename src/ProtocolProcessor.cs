@@ -329,7 +329,7 @@ namespace Oscilloscope
             }
 
             if (rsp[0] == (byte)ProtocolReponses.RSP_OK &&
-                rspSize > 1 + 2)
+                rspSize >= 1 + 2)
             {
                 ushort readSamples = BitConverter.ToUInt16(rsp, 1);
                 

@@ -84,5 +84,15 @@ namespace Oscilloscope.Tests
             Assert.Equal(2u, type);
             processor.Disconnect();
         }
+
+        [Fact]
+        public void AnEmptyBatchOfContinuousSamplesCountsZero()
+        {
+            ProtocolProcessor processor = ScriptedBoard(new[] { new byte[] { 0, 0, 0 } });
+            ushort count = 16;
+            Assert.Equal(ProtocolProcessor.ProtocolReponses.RSP_OK, processor.GetContinuousSamples(ref count, new short[16]));
+            Assert.Equal(0, count);
+            processor.Disconnect();
+        }
     }
 }
