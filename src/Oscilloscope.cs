@@ -579,9 +579,8 @@ namespace Oscilloscope
             int NumActiveChannels = channelList.Where(x => x).Count();
             short Channel = 0;
             double CenterY = (GridHeight - 1) / 2.0;
-            // A single gain computed from channel 0's volts per division is used for every
-            // channel.
-            double Gain = 2 * CenterY / (VoltsByDivisionList[Channel] * NumVoltsDivisions);
+            // Each channel's gain comes from its own volts per division.
+            double[] Gain = VoltsByDivisionList.Select(v => 2 * CenterY / (v * NumVoltsDivisions)).ToArray();
             // One sample period is taken off so that the last sample of a full screen lands on the
             // last pixel column.
             double PixelPerNsTime = (GridWidth - 1) / (NumTimeDivisions * SecByDivision - ContinuousAcquisition.SamplingTime);
@@ -605,7 +604,7 @@ namespace Oscilloscope
                 for(Channel = 0; Channel < NumActiveChannels; ++Channel)
                 {
                     double RealTimeSample = (samples[SamplesIndex] * CoeffAVolts) + CoeffBVolts + OffsetList[ActiveChannelList[Channel]];
-                    LastY[ActiveChannelList[Channel]] = (int)((RealTimeSample * Gain) + CenterY);
+                    LastY[ActiveChannelList[Channel]] = (int)((RealTimeSample * Gain[ActiveChannelList[Channel]]) + CenterY);
 
                     ContinuousSamples[ContinuousSamplesIndex] = samples[SamplesIndex];
                     if(++ContinuousSamplesIndex >= ContinuousSamples.Count())
@@ -735,7 +734,7 @@ namespace Oscilloscope
                 int x = (int)(PixelPerNsTime * (ContinuousSamplesIndex / NumActiveChannels) * ContinuousAcquisition.SamplingTime);
 
                 double RealTimeSample = (samples[SamplesIndex] * CoeffAVolts) + CoeffBVolts + OffsetList[ActiveChannelList[Channel]];
-                int Y = (int)((RealTimeSample * Gain) + CenterY);
+                int Y = (int)((RealTimeSample * Gain[ActiveChannelList[Channel]]) + CenterY);
                 int NewPlotX;
 
                 if(LastX <= x)

@@ -24,8 +24,9 @@ namespace Oscilloscope.Tests
         }
 
         /// <summary>
-        /// Output A a sine of 1 V around 1.5 V; input 1A at 500 mV/div triggered at 1.5 V, as
-        /// FormMain sets them, then Start and Update until the trace is in the grid.
+        /// Output A a sine of 1 V around 1.5 V; input 1A at 1 V/div triggered at 1.5 V and input 2A,
+        /// which reads output A too, at 2 V/div, as FormMain sets them, then Start and Update until
+        /// the trace is in the grid. Each trace is scaled by its own volts/div.
         /// </summary>
         private void AcquireAndDraw(double frequency, double secByDivision)
         {
@@ -39,8 +40,9 @@ namespace Oscilloscope.Tests
                 var oscilloscope = new Oscilloscope(723, 406, connection, connection.TargetVersion);
                 oscilloscope.CallbackForm = form;
                 oscilloscope.OnDisconnect = () => Assert.Fail("disconnected");
-                oscilloscope.ChannelList[0] = true;
-                oscilloscope.VoltsByDivisionList[0] = 0.5;
+                oscilloscope.ChannelList[0] = oscilloscope.ChannelList[1] = true;
+                oscilloscope.VoltsByDivisionList[0] = 1;
+                oscilloscope.VoltsByDivisionList[1] = 2;
                 oscilloscope.SecByDivision = secByDivision;
                 oscilloscope.TriggerChannel = 0;
                 oscilloscope.TriggerLevel = 1.5;
@@ -50,11 +52,12 @@ namespace Oscilloscope.Tests
                 bool drawn = ConnectionTests.WaitFor(() =>
                 {
                     oscilloscope.Update();
-                    return CountPixels(oscilloscope.DisplayBuffer, Color.Red) > 50;
+                    return CountPixels(oscilloscope.DisplayBuffer, Color.Yellow) > 150;
                 }, 10000);
                 oscilloscope.Stop();
                 connection.Disconnect();
                 Assert.True(drawn);
+                Assert.InRange(Extent(oscilloscope.DisplayBuffer, Color.Red) - 2 * Extent(oscilloscope.DisplayBuffer, Color.Yellow), -3, 3);
                 // Each redraw after Stop replays the stored samples and draws the same trace again.
                 int stoppedPixels = CountPixels(oscilloscope.DisplayBuffer, Color.Red);
                 for (int redraw = 0; redraw < 2; redraw++)
@@ -67,12 +70,22 @@ namespace Oscilloscope.Tests
 
         private static int CountPixels(Bitmap bitmap, Color color)
         {
-            int count = 0;
-            for (int x = 20; x < bitmap.Width - 20; x++)
+            return Rows(bitmap, color).Count();
+        }
+
+        /// <summary>The height of a colour's trace: its lowest row less its highest.</summary>
+        private static int Extent(Bitmap bitmap, Color color)
+        {
+            return Rows(bitmap, color).DefaultIfEmpty().Max() - Rows(bitmap, color).DefaultIfEmpty().Min();
+        }
+
+        /// <summary>The row of each pixel of the colour inside the grid.</summary>
+        private static System.Collections.Generic.IEnumerable<int> Rows(Bitmap bitmap, Color color)
+        {
+            for (int x = 21; x < bitmap.Width - 20; x++)
                 for (int y = 20; y < bitmap.Height - 20; y++)
                     if (bitmap.GetPixel(x, y).ToArgb() == color.ToArgb())
-                        count++;
-            return count;
+                        yield return y;
         }
 
         [Fact]
