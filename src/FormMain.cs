@@ -395,7 +395,7 @@ namespace Oscilloscope
             ShadowMemory.OutputFrequencyMultiplierKeyList[selected] = key;
 
             RegistryKey baseKey = GetUserDHWKey();
-            baseKey.SetValue("FrequencyMultiplier" + selected, DomainUpDownFreqMult.SelectedItem);
+            baseKey.SetValue("FrequencyMultiplier" + selected, key);
 
             if (SignalGeneratorRunning)
             {
