@@ -1452,7 +1452,7 @@ namespace Oscilloscope
         {
             DomainUpDownFreqMult.Enabled = enabled;
             NumericUpDownAmplitude.Enabled = enabled;
-            NumericUpDownOffset.Enabled = enabled;
+            NumericUpDownOutputOffset.Enabled = enabled;
             NumericUpDownPhase.Enabled = enabled;
             NumericUpDownDutyCycle.Enabled = enabled;
             NumericUpDownFrequency.Enabled = enabled;

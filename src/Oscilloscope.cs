@@ -354,6 +354,8 @@ namespace Oscilloscope
 
             UpdateDivisionsIntervals();
 
+            NumSamplesToGet = NumSamplesPerDivision * NumTimeDivisions;
+
             return true;
         }
 

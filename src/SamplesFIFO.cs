@@ -54,9 +54,8 @@ namespace Oscilloscope
             size = (size / NumActiveChannels) * NumActiveChannels;
 
             // Each sample is read without waiting. Partial groups stay in TemporarySamples until a
-            // later call completes them, which keeps the channel order. If size is smaller than
-            // the channel count, the unsigned subtraction wraps.
-            while(GetAdditionalSamples < size - NumActiveChannels && FilledSampleSemaphore.WaitOne(0))
+            // later call completes them, which keeps the channel order.
+            while(GetAdditionalSamples < size && FilledSampleSemaphore.WaitOne(0))
             {
                 TemporarySamples[TemporarySamplesIndex] = Samples[GetIndex];
                 if(++GetIndex >= NumSamples)
