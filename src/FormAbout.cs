@@ -30,9 +30,11 @@ namespace Oscilloscope
 
         private void DrawLogo()
         {
-            float widthProportion = (float) this.PictureBoxAboutImage.Width/ResourceMain.About_Mercurio_IV.Width;
+            // Each read of the resource makes a new bitmap, so it is read once and released below.
+            Bitmap image = ResourceMain.About_Mercurio_IV;
+            float widthProportion = (float) this.PictureBoxAboutImage.Width/image.Width;
             float heightProportion = (float) this.PictureBoxAboutImage.Height/
-                                     ResourceMain.About_Mercurio_IV.Height;
+                                     image.Height;
 
             // Keeps the smaller ratio so the logo fits both ways without distortion: a 400x200 box
             // and an 800x200 image give 0.5 and 1.0, scaling it to 400x100.
@@ -43,11 +45,13 @@ namespace Oscilloscope
 
 
             Bitmap logo =
-                new Bitmap(ResourceMain.About_Mercurio_IV,
-                           new Size((int) (widthProportion*ResourceMain.About_Mercurio_IV.Width),
-                                    (int) (widthProportion*ResourceMain.About_Mercurio_IV.Height)));
+                new Bitmap(image,
+                           new Size((int) (widthProportion*image.Width),
+                                    (int) (widthProportion*image.Height)));
+            image.Dispose();
 
             this.PictureBoxAboutImage.BackgroundImage = logo;
+            this.Disposed += delegate { logo.Dispose(); };
         }
 
         private void OnFormShown(object sender, EventArgs e)

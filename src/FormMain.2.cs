@@ -102,6 +102,7 @@ namespace Oscilloscope
             formUnhandledException.ErrorLocation = ex.StackTrace;
             formUnhandledException.WillExit = false;
             formUnhandledException.ShowDialog();
+            formUnhandledException.Dispose();
         }
     }
 }

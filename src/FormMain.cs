@@ -41,6 +41,7 @@ namespace Oscilloscope
         /// SignalGenerator.
         /// </summary>
         private ShadowMemory ShadowMemory = new ShadowMemory();
+        private RegistryKey UserDHWKey;
 
         #region Constructor -----
 
@@ -554,7 +555,6 @@ namespace Oscilloscope
             Graphics graphics = e.Graphics;
             graphics.DrawImage(Oscilloscope.DisplayBuffer, 0, 0,
                                PanelOscilloscope.Width, PanelOscilloscope.Height);
-            graphics.Dispose();
         }
 
         private void OnPanelSignalGeneratorPaint(object sender, PaintEventArgs e)
@@ -562,7 +562,6 @@ namespace Oscilloscope
             Graphics graphics = e.Graphics;
             graphics.DrawImage(SignalGenerator.DisplayBuffer, 0, 0,
                                PanelSignalGenerator.Width, PanelSignalGenerator.Height);
-            graphics.Dispose();
 
         }
 
@@ -1167,10 +1166,13 @@ namespace Oscilloscope
 
         private RegistryKey GetUserDHWKey()
         {
-            // CreateSubKey opens the key, or creates it on first use. Every setting is written as
-            // soon as it changes.
-            RegistryKey dhwKey = Registry.CurrentUser.CreateSubKey(@"Software\Obvimex DHW\Oscilloscope");
-            return dhwKey;
+            // CreateSubKey opens the key, or creates it on first use. It is opened once and kept,
+            // so the callers share one handle. Every setting is written as soon as it changes.
+            if (UserDHWKey == null)
+            {
+                UserDHWKey = Registry.CurrentUser.CreateSubKey(@"Software\Obvimex DHW\Oscilloscope");
+            }
+            return UserDHWKey;
         }
 
         private void UpdateSignalGenerator()

@@ -63,25 +63,27 @@ namespace Oscilloscope
             // Save to file
             try
             {
-                // StreamWriter replaces any existing file with the same name.
-                TextWriter textWriter = new StreamWriter(saveFileDialog.FileName);
+                // StreamWriter replaces any existing file with the same name. The using block closes
+                // it even when a write fails.
+                using (TextWriter textWriter = new StreamWriter(saveFileDialog.FileName))
+                {
+                    textWriter.WriteLine(ResourceMain.SoftwareVersion);
+                    // Each section is a heading, an 80-character rule, then the value.
+                    textWriter.WriteLine("--------------------------------------------------------------------------------");
+                    textWriter.WriteLine(TextBoxSoftwareVersion.Text);
+                    textWriter.WriteLine();
 
-                textWriter.WriteLine(ResourceMain.SoftwareVersion);
-                // Each section is a heading, an 80-character rule, then the value.
-                textWriter.WriteLine("--------------------------------------------------------------------------------");
-                textWriter.WriteLine(TextBoxSoftwareVersion.Text);
-                textWriter.WriteLine();
+                    textWriter.WriteLine(ResourceMain.ErrorMessage);
+                    textWriter.WriteLine("--------------------------------------------------------------------------------");
+                    textWriter.WriteLine(TextBoxErrorMessage.Text);
+                    textWriter.WriteLine();
 
-                textWriter.WriteLine(ResourceMain.ErrorMessage);
-                textWriter.WriteLine("--------------------------------------------------------------------------------");
-                textWriter.WriteLine(TextBoxErrorMessage.Text);
-                textWriter.WriteLine();
+                    textWriter.WriteLine(ResourceMain.ErrorLocation);
+                    textWriter.WriteLine("--------------------------------------------------------------------------------");
+                    textWriter.WriteLine(TextBoxErrorLocation.Text);
 
-                textWriter.WriteLine(ResourceMain.ErrorLocation);
-                textWriter.WriteLine("--------------------------------------------------------------------------------");
-                textWriter.WriteLine(TextBoxErrorLocation.Text);
-
-                textWriter.Close();
+                    textWriter.Close();
+                }
 
                 MessageBox.Show(ResourceMain.TextFileSavedSuccessfuly, ResourceMain.TextFileSavedSucessfulyCaption, MessageBoxButtons.OK, MessageBoxIcon.Information);
             }

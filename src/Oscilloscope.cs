@@ -385,6 +385,7 @@ namespace Oscilloscope
                 canvas.DrawLine(pen, (int)(LeftMargin + TimeDivision * TimeInterval), TopMargin, (int)(LeftMargin + TimeDivision * TimeInterval), Height - BottomMargin - 1);
             }
 
+            pen.Dispose();
             canvas.Dispose();
         }
 
@@ -423,6 +424,9 @@ namespace Oscilloscope
 
                 DrawArrow((byte)IndexTopList[IndexTop], OffsetYCoord);
             }
+
+            Brush.Dispose();
+            canvas.Dispose();
         }
 
         private void DrawArrow(byte i, int offset)
@@ -470,10 +474,13 @@ namespace Oscilloscope
             ArrowPoints = new Point[] { P1, P2, P3, P4, P5, P6, P7 };
 
             SolidBrush SolidColor = new SolidBrush(ColorList[i]);
+            Font LabelFont = new Font("Courier", 7, FontStyle.Bold);
 
             canvas.FillPolygon(SolidColor, ArrowPoints);
-            canvas.DrawString(HardwareDefines.GetOscilloscopeChannelLabels(Target.BoardMajor, Target.BoardMinor)[i], new Font("Courier", 7, FontStyle.Bold), Brushes.Black, StrPoint);
+            canvas.DrawString(HardwareDefines.GetOscilloscopeChannelLabels(Target.BoardMajor, Target.BoardMinor)[i], LabelFont, Brushes.Black, StrPoint);
 
+            LabelFont.Dispose();
+            SolidColor.Dispose();
             canvas.Dispose();
         }
 
@@ -560,6 +567,7 @@ namespace Oscilloscope
                     SamplesActiveChannel = 0;
             }
 
+            GreenPen.Dispose();
             canvas.Dispose();
         }
 
@@ -678,6 +686,7 @@ namespace Oscilloscope
                 {
                     SolidBrush Brush = new SolidBrush(Color.Black);
                     canvas.FillRectangle(Brush, NewX, 0, X - NewX + 1, GridHeight);
+                    Brush.Dispose();
                 }
                 else if(NewX > X)
                 {
@@ -701,6 +710,7 @@ namespace Oscilloscope
                     {
                         canvas.DrawLine(Pens.Black, 0, 0, 0, GridHeight);
                     }
+                    Brush.Dispose();
                 }
                 else
                 {
@@ -715,6 +725,7 @@ namespace Oscilloscope
                     {
                         canvas.FillRectangle(Brush, 0, 0, GridWidth, GridHeight);
                     }
+                    Brush.Dispose();
                 }
 
                 LastXErased = X;
@@ -723,6 +734,7 @@ namespace Oscilloscope
             // No new samples to break the loop and finish the function execution
             if(SamplesIndex >= size)
             {
+                GreenPen.Dispose();
                 canvas.Dispose();
                 return;
             }
@@ -776,6 +788,7 @@ namespace Oscilloscope
                 ++SamplesIndex;
             } while(SamplesIndex < size);
 
+            GreenPen.Dispose();
             canvas.Dispose();
         }
 

@@ -124,6 +124,7 @@ namespace Oscilloscope
             g.DrawLine(pen, LeftMargin, TopMargin, LeftMargin, Height - BottomMargin - 1);
             g.DrawLine(pen, Width - LeftMargin - 1, TopMargin, Width - LeftMargin - 1, Height - BottomMargin - 1);
 
+            pen.Dispose();
             g.Dispose();
         }
 
@@ -166,6 +167,7 @@ namespace Oscilloscope
             g.DrawLine(pen, LeftMargin + 1, Height - BottomMargin - 2, LeftMargin + 1 + periodPixels, Height - BottomMargin - 2);
             g.DrawLine(pen, LeftMargin + 1 + periodPixels, Height - BottomMargin - 2, LeftMargin + 1 + periodPixels, TopMargin + 1);
             g.DrawLine(pen, LeftMargin + 1 + periodPixels, TopMargin + 1, Width - RightMargin - 2, TopMargin + 1);
+            pen.Dispose();
         }
 
         /// <summary>
@@ -179,6 +181,7 @@ namespace Oscilloscope
                 
             g.DrawLine(pen, LeftMargin + 1, Height - BottomMargin - 2, LeftMargin + 1 + periodPixels, TopMargin + 1);
             g.DrawLine(pen, LeftMargin + 1 + periodPixels, TopMargin + 1, Width - RightMargin - 2, Height - BottomMargin - 2);
+            pen.Dispose();
         }
 
         /// <summary>
