@@ -24,7 +24,7 @@ namespace Oscilloscope
             this.TextBoxCurrentIP = new System.Windows.Forms.TextBox();
             this.LabelChangingIPAddress = new System.Windows.Forms.Label();
             this.LabelCurrentIpAddress = new System.Windows.Forms.Label();
-            this.LabelSettingsApplyedToKit = new System.Windows.Forms.Label();
+            this.LabelSettingsAppliedToKit = new System.Windows.Forms.Label();
             this.GroupBoxIPAddress.SuspendLayout();
             this.SuspendLayout();
             // 
@@ -80,10 +80,10 @@ namespace Oscilloscope
             resources.ApplyResources(this.LabelCurrentIpAddress, "LabelCurrentIpAddress");
             this.LabelCurrentIpAddress.Name = "LabelCurrentIpAddress";
             // 
-            // LabelSettingsApplyedToKit
+            // LabelSettingsAppliedToKit
             // 
-            resources.ApplyResources(this.LabelSettingsApplyedToKit, "LabelSettingsApplyedToKit");
-            this.LabelSettingsApplyedToKit.Name = "LabelSettingsApplyedToKit";
+            resources.ApplyResources(this.LabelSettingsAppliedToKit, "LabelSettingsAppliedToKit");
+            this.LabelSettingsAppliedToKit.Name = "LabelSettingsAppliedToKit";
             // 
             // FormChangeIP
             // 
@@ -92,7 +92,7 @@ namespace Oscilloscope
             this.AutoScaleMode = System.Windows.Forms.AutoScaleMode.Font;
             this.CancelButton = this.ButtonCancel;
             this.Controls.Add(this.GroupBoxIPAddress);
-            this.Controls.Add(this.LabelSettingsApplyedToKit);
+            this.Controls.Add(this.LabelSettingsAppliedToKit);
             this.Controls.Add(this.ButtonCancel);
             this.Controls.Add(this.ButtonOK);
             this.MaximizeBox = false;
@@ -114,6 +114,6 @@ namespace Oscilloscope
         private System.Windows.Forms.Label LabelCurrentIpAddress;
         private System.Windows.Forms.Label LabelChangingIPAddress;
         private System.Windows.Forms.TextBox TextBoxCurrentIP;
-        private System.Windows.Forms.Label LabelSettingsApplyedToKit;
+        private System.Windows.Forms.Label LabelSettingsAppliedToKit;
     }
 }

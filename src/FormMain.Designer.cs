@@ -43,7 +43,7 @@ namespace Oscilloscope
             this.NumericUpDownOutputOffset = new System.Windows.Forms.NumericUpDown();
             this.GroupBoxDutyCycle = new System.Windows.Forms.GroupBox();
             this.NumericUpDownDutyCycle = new System.Windows.Forms.NumericUpDown();
-            this.GroupBoxAmplitute = new System.Windows.Forms.GroupBox();
+            this.GroupBoxAmplitude = new System.Windows.Forms.GroupBox();
             this.NumericUpDownAmplitude = new System.Windows.Forms.NumericUpDown();
             this.GroupBoxFrequency = new System.Windows.Forms.GroupBox();
             this.DomainUpDownFreqMult = new System.Windows.Forms.DomainUpDown();
@@ -63,13 +63,13 @@ namespace Oscilloscope
             this.ToolStripMenuItemConnection = new System.Windows.Forms.ToolStripMenuItem();
             this.ToolStripMenuItemConnectionConnect = new System.Windows.Forms.ToolStripMenuItem();
             this.ToolStripMenuItemConnectionDisconnect = new System.Windows.Forms.ToolStripMenuItem();
-            this.ToolStripMenuItemOscilloscope = new System.Windows.Forms.ToolStripMenuItem();
+            this.ToolStripMenuItemOperation = new System.Windows.Forms.ToolStripMenuItem();
             this.ToolStripMenuItemOperationStart = new System.Windows.Forms.ToolStripMenuItem();
             this.ToolStripMenuItemOperationStop = new System.Windows.Forms.ToolStripMenuItem();
             this.ToolStripMenuItemSettings = new System.Windows.Forms.ToolStripMenuItem();
             this.ToolStripMenuItemSettingsIP = new System.Windows.Forms.ToolStripMenuItem();
             this.ToolStripMenuItemSettingsPreferences = new System.Windows.Forms.ToolStripMenuItem();
-            this.TargetToolStripMenuItemSettingsTarget = new System.Windows.Forms.ToolStripMenuItem();
+            this.ToolStripMenuItemSettingsTarget = new System.Windows.Forms.ToolStripMenuItem();
             this.ToolStripMenuItemSettingsTargetV11 = new System.Windows.Forms.ToolStripMenuItem();
             this.ToolStripMenuItemSettingsTargetV20 = new System.Windows.Forms.ToolStripMenuItem();
             this.ToolStripMenuItemHelp = new System.Windows.Forms.ToolStripMenuItem();
@@ -108,7 +108,7 @@ namespace Oscilloscope
             ((System.ComponentModel.ISupportInitialize)(this.NumericUpDownOutputOffset)).BeginInit();
             this.GroupBoxDutyCycle.SuspendLayout();
             ((System.ComponentModel.ISupportInitialize)(this.NumericUpDownDutyCycle)).BeginInit();
-            this.GroupBoxAmplitute.SuspendLayout();
+            this.GroupBoxAmplitude.SuspendLayout();
             ((System.ComponentModel.ISupportInitialize)(this.NumericUpDownAmplitude)).BeginInit();
             this.GroupBoxFrequency.SuspendLayout();
             ((System.ComponentModel.ISupportInitialize)(this.NumericUpDownFrequency)).BeginInit();
@@ -270,7 +270,7 @@ namespace Oscilloscope
             this.PanelSignalGeneratorOperation.Controls.Add(this.GroupBoxPhase);
             this.PanelSignalGeneratorOperation.Controls.Add(this.GroupBoxOutputOffset);
             this.PanelSignalGeneratorOperation.Controls.Add(this.GroupBoxDutyCycle);
-            this.PanelSignalGeneratorOperation.Controls.Add(this.GroupBoxAmplitute);
+            this.PanelSignalGeneratorOperation.Controls.Add(this.GroupBoxAmplitude);
             this.PanelSignalGeneratorOperation.Controls.Add(this.GroupBoxFrequency);
             this.PanelSignalGeneratorOperation.Controls.Add(this.GroupBoxType);
             this.PanelSignalGeneratorOperation.Controls.Add(this.GroupBoxOutput);
@@ -322,12 +322,12 @@ namespace Oscilloscope
             this.NumericUpDownDutyCycle.Name = "NumericUpDownDutyCycle";
             this.NumericUpDownDutyCycle.ValueChanged += new System.EventHandler(this.OnDutyCycleChanged);
             // 
-            // GroupBoxAmplitute
+            // GroupBoxAmplitude
             // 
-            resources.ApplyResources(this.GroupBoxAmplitute, "GroupBoxAmplitute");
-            this.GroupBoxAmplitute.Controls.Add(this.NumericUpDownAmplitude);
-            this.GroupBoxAmplitute.Name = "GroupBoxAmplitute";
-            this.GroupBoxAmplitute.TabStop = false;
+            resources.ApplyResources(this.GroupBoxAmplitude, "GroupBoxAmplitude");
+            this.GroupBoxAmplitude.Controls.Add(this.NumericUpDownAmplitude);
+            this.GroupBoxAmplitude.Name = "GroupBoxAmplitude";
+            this.GroupBoxAmplitude.TabStop = false;
             // 
             // NumericUpDownAmplitude
             // 
@@ -433,7 +433,7 @@ namespace Oscilloscope
             this.MenuStripMain.Items.AddRange(new System.Windows.Forms.ToolStripItem[] {
             this.ToolStripMenuItemFile,
             this.ToolStripMenuItemConnection,
-            this.ToolStripMenuItemOscilloscope,
+            this.ToolStripMenuItemOperation,
             this.ToolStripMenuItemSettings,
             this.ToolStripMenuItemHelp});
             this.MenuStripMain.Name = "MenuStripMain";
@@ -474,13 +474,13 @@ namespace Oscilloscope
             this.ToolStripMenuItemConnectionDisconnect.Name = "ToolStripMenuItemConnectionDisconnect";
             this.ToolStripMenuItemConnectionDisconnect.Click += new System.EventHandler(this.OnButtonConnectDisconnect);
             // 
-            // ToolStripMenuItemOscilloscope
+            // ToolStripMenuItemOperation
             // 
-            resources.ApplyResources(this.ToolStripMenuItemOscilloscope, "ToolStripMenuItemOscilloscope");
-            this.ToolStripMenuItemOscilloscope.DropDownItems.AddRange(new System.Windows.Forms.ToolStripItem[] {
+            resources.ApplyResources(this.ToolStripMenuItemOperation, "ToolStripMenuItemOperation");
+            this.ToolStripMenuItemOperation.DropDownItems.AddRange(new System.Windows.Forms.ToolStripItem[] {
             this.ToolStripMenuItemOperationStart,
             this.ToolStripMenuItemOperationStop});
-            this.ToolStripMenuItemOscilloscope.Name = "ToolStripMenuItemOscilloscope";
+            this.ToolStripMenuItemOperation.Name = "ToolStripMenuItemOperation";
             // 
             // ToolStripMenuItemOperationStart
             // 
@@ -502,7 +502,7 @@ namespace Oscilloscope
             this.ToolStripMenuItemSettings.DropDownItems.AddRange(new System.Windows.Forms.ToolStripItem[] {
             this.ToolStripMenuItemSettingsIP,
             this.ToolStripMenuItemSettingsPreferences,
-            this.TargetToolStripMenuItemSettingsTarget});
+            this.ToolStripMenuItemSettingsTarget});
             this.ToolStripMenuItemSettings.Name = "ToolStripMenuItemSettings";
             // 
             // ToolStripMenuItemSettingsIP
@@ -518,13 +518,13 @@ namespace Oscilloscope
             this.ToolStripMenuItemSettingsPreferences.Name = "ToolStripMenuItemSettingsPreferences";
             this.ToolStripMenuItemSettingsPreferences.Click += new System.EventHandler(this.OnToolStripMenuItemPreferencesClick);
             // 
-            // TargetToolStripMenuItemSettingsTarget
+            // ToolStripMenuItemSettingsTarget
             // 
-            resources.ApplyResources(this.TargetToolStripMenuItemSettingsTarget, "TargetToolStripMenuItemSettingsTarget");
-            this.TargetToolStripMenuItemSettingsTarget.DropDownItems.AddRange(new System.Windows.Forms.ToolStripItem[] {
+            resources.ApplyResources(this.ToolStripMenuItemSettingsTarget, "ToolStripMenuItemSettingsTarget");
+            this.ToolStripMenuItemSettingsTarget.DropDownItems.AddRange(new System.Windows.Forms.ToolStripItem[] {
             this.ToolStripMenuItemSettingsTargetV11,
             this.ToolStripMenuItemSettingsTargetV20});
-            this.TargetToolStripMenuItemSettingsTarget.Name = "TargetToolStripMenuItemSettingsTarget";
+            this.ToolStripMenuItemSettingsTarget.Name = "ToolStripMenuItemSettingsTarget";
             // 
             // ToolStripMenuItemSettingsTargetV11
             // 
@@ -711,7 +711,7 @@ namespace Oscilloscope
             ((System.ComponentModel.ISupportInitialize)(this.NumericUpDownOutputOffset)).EndInit();
             this.GroupBoxDutyCycle.ResumeLayout(false);
             ((System.ComponentModel.ISupportInitialize)(this.NumericUpDownDutyCycle)).EndInit();
-            this.GroupBoxAmplitute.ResumeLayout(false);
+            this.GroupBoxAmplitude.ResumeLayout(false);
             ((System.ComponentModel.ISupportInitialize)(this.NumericUpDownAmplitude)).EndInit();
             this.GroupBoxFrequency.ResumeLayout(false);
             ((System.ComponentModel.ISupportInitialize)(this.NumericUpDownFrequency)).EndInit();
@@ -752,7 +752,7 @@ namespace Oscilloscope
         private System.Windows.Forms.ComboBox ComboBoxType;
         private System.Windows.Forms.GroupBox GroupBoxFrequency;
         private System.Windows.Forms.GroupBox GroupBoxDutyCycle;
-        private System.Windows.Forms.GroupBox GroupBoxAmplitute;
+        private System.Windows.Forms.GroupBox GroupBoxAmplitude;
         private System.Windows.Forms.NumericUpDown NumericUpDownDutyCycle;
         private System.Windows.Forms.NumericUpDown NumericUpDownAmplitude;
         private System.Windows.Forms.NumericUpDown NumericUpDownFrequency;
@@ -775,7 +775,7 @@ namespace Oscilloscope
         private System.Windows.Forms.ToolStripMenuItem ToolStripMenuItemConnection;
         private System.Windows.Forms.ToolStripMenuItem ToolStripMenuItemConnectionConnect;
         private System.Windows.Forms.ToolStripMenuItem ToolStripMenuItemConnectionDisconnect;
-        private System.Windows.Forms.ToolStripMenuItem ToolStripMenuItemOscilloscope;
+        private System.Windows.Forms.ToolStripMenuItem ToolStripMenuItemOperation;
         private System.Windows.Forms.ToolStripMenuItem ToolStripMenuItemOperationStart;
         private System.Windows.Forms.ToolStripMenuItem ToolStripMenuItemOperationStop;
         private System.Windows.Forms.ToolStripMenuItem ToolStripMenuItemSettings;
@@ -793,7 +793,7 @@ namespace Oscilloscope
         private System.Windows.Forms.ToolStripButton ToolStripButtonStop;
         private System.Windows.Forms.ToolStripSeparator toolStripSeparator2;
         private System.Windows.Forms.ToolStripButton ToolStripButtonTargetInfo;
-        private System.Windows.Forms.ToolStripMenuItem TargetToolStripMenuItemSettingsTarget;
+        private System.Windows.Forms.ToolStripMenuItem ToolStripMenuItemSettingsTarget;
         private System.Windows.Forms.ToolStripMenuItem ToolStripMenuItemSettingsTargetV11;
         private System.Windows.Forms.ToolStripMenuItem ToolStripMenuItemSettingsTargetV20;
         private System.Windows.Forms.ToolStripLabel ToolStripLabelTarget;

@@ -67,7 +67,7 @@ namespace Oscilloscope
                 PanelColorOscilloscopeCh3.Visible = false;
 
                 // Shrink the group box for the hidden channels
-                BroupBoxOscilloscopeColors.Size = new System.Drawing.Size(BroupBoxOscilloscopeColors.Size.Width, BroupBoxOscilloscopeColors.Size.Height - 40);
+                GroupBoxOscilloscopeColors.Size = new System.Drawing.Size(GroupBoxOscilloscopeColors.Size.Width, GroupBoxOscilloscopeColors.Size.Height - 40);
             }
         }
 
@@ -174,7 +174,7 @@ namespace Oscilloscope
             System.ComponentModel.ComponentResourceManager resources = new System.ComponentModel.ComponentResourceManager(typeof(FormPreferences));
             this.ButtonCancel = new System.Windows.Forms.Button();
             this.ButtonOK = new System.Windows.Forms.Button();
-            this.BroupBoxOscilloscopeColors = new System.Windows.Forms.GroupBox();
+            this.GroupBoxOscilloscopeColors = new System.Windows.Forms.GroupBox();
             this.LabelColorsOscilloscopeTrigger = new System.Windows.Forms.Label();
             this.LabelColorsOscilloscopeCh3 = new System.Windows.Forms.Label();
             this.LabelColorsOscilloscopeCh2 = new System.Windows.Forms.Label();
@@ -185,13 +185,13 @@ namespace Oscilloscope
             this.PanelColorOscilloscopeCh1 = new System.Windows.Forms.Panel();
             this.PanelColorOscilloscopeCh0 = new System.Windows.Forms.Panel();
             this.LabelColorsOscilloscopeCh0 = new System.Windows.Forms.Label();
-            this.BroupBoxSignalGeneratorColors = new System.Windows.Forms.GroupBox();
+            this.GroupBoxSignalGeneratorColors = new System.Windows.Forms.GroupBox();
             this.LabelColorsSignalGeneratorCh1 = new System.Windows.Forms.Label();
             this.PanelColorSignalGeneratorCh1 = new System.Windows.Forms.Panel();
             this.PanelColorSignalGeneratorCh0 = new System.Windows.Forms.Panel();
             this.LabelColorsSignalGeneratorCh0 = new System.Windows.Forms.Label();
-            this.BroupBoxOscilloscopeColors.SuspendLayout();
-            this.BroupBoxSignalGeneratorColors.SuspendLayout();
+            this.GroupBoxOscilloscopeColors.SuspendLayout();
+            this.GroupBoxSignalGeneratorColors.SuspendLayout();
             this.SuspendLayout();
             // 
             // ButtonCancel
@@ -208,21 +208,21 @@ namespace Oscilloscope
             this.ButtonOK.Name = "ButtonOK";
             this.ButtonOK.UseVisualStyleBackColor = true;
             // 
-            // BroupBoxOscilloscopeColors
+            // GroupBoxOscilloscopeColors
             // 
-            resources.ApplyResources(this.BroupBoxOscilloscopeColors, "BroupBoxOscilloscopeColors");
-            this.BroupBoxOscilloscopeColors.Controls.Add(this.LabelColorsOscilloscopeTrigger);
-            this.BroupBoxOscilloscopeColors.Controls.Add(this.LabelColorsOscilloscopeCh3);
-            this.BroupBoxOscilloscopeColors.Controls.Add(this.LabelColorsOscilloscopeCh2);
-            this.BroupBoxOscilloscopeColors.Controls.Add(this.LabelColorsOscilloscopeCh1);
-            this.BroupBoxOscilloscopeColors.Controls.Add(this.PanelColorOscilloscopeTrigger);
-            this.BroupBoxOscilloscopeColors.Controls.Add(this.PanelColorOscilloscopeCh3);
-            this.BroupBoxOscilloscopeColors.Controls.Add(this.PanelColorOscilloscopeCh2);
-            this.BroupBoxOscilloscopeColors.Controls.Add(this.PanelColorOscilloscopeCh1);
-            this.BroupBoxOscilloscopeColors.Controls.Add(this.PanelColorOscilloscopeCh0);
-            this.BroupBoxOscilloscopeColors.Controls.Add(this.LabelColorsOscilloscopeCh0);
-            this.BroupBoxOscilloscopeColors.Name = "BroupBoxOscilloscopeColors";
-            this.BroupBoxOscilloscopeColors.TabStop = false;
+            resources.ApplyResources(this.GroupBoxOscilloscopeColors, "GroupBoxOscilloscopeColors");
+            this.GroupBoxOscilloscopeColors.Controls.Add(this.LabelColorsOscilloscopeTrigger);
+            this.GroupBoxOscilloscopeColors.Controls.Add(this.LabelColorsOscilloscopeCh3);
+            this.GroupBoxOscilloscopeColors.Controls.Add(this.LabelColorsOscilloscopeCh2);
+            this.GroupBoxOscilloscopeColors.Controls.Add(this.LabelColorsOscilloscopeCh1);
+            this.GroupBoxOscilloscopeColors.Controls.Add(this.PanelColorOscilloscopeTrigger);
+            this.GroupBoxOscilloscopeColors.Controls.Add(this.PanelColorOscilloscopeCh3);
+            this.GroupBoxOscilloscopeColors.Controls.Add(this.PanelColorOscilloscopeCh2);
+            this.GroupBoxOscilloscopeColors.Controls.Add(this.PanelColorOscilloscopeCh1);
+            this.GroupBoxOscilloscopeColors.Controls.Add(this.PanelColorOscilloscopeCh0);
+            this.GroupBoxOscilloscopeColors.Controls.Add(this.LabelColorsOscilloscopeCh0);
+            this.GroupBoxOscilloscopeColors.Name = "GroupBoxOscilloscopeColors";
+            this.GroupBoxOscilloscopeColors.TabStop = false;
             // 
             // LabelColorsOscilloscopeTrigger
             // 
@@ -294,15 +294,15 @@ namespace Oscilloscope
             resources.ApplyResources(this.LabelColorsOscilloscopeCh0, "LabelColorsOscilloscopeCh0");
             this.LabelColorsOscilloscopeCh0.Name = "LabelColorsOscilloscopeCh0";
             // 
-            // BroupBoxSignalGeneratorColors
+            // GroupBoxSignalGeneratorColors
             // 
-            resources.ApplyResources(this.BroupBoxSignalGeneratorColors, "BroupBoxSignalGeneratorColors");
-            this.BroupBoxSignalGeneratorColors.Controls.Add(this.LabelColorsSignalGeneratorCh1);
-            this.BroupBoxSignalGeneratorColors.Controls.Add(this.PanelColorSignalGeneratorCh1);
-            this.BroupBoxSignalGeneratorColors.Controls.Add(this.PanelColorSignalGeneratorCh0);
-            this.BroupBoxSignalGeneratorColors.Controls.Add(this.LabelColorsSignalGeneratorCh0);
-            this.BroupBoxSignalGeneratorColors.Name = "BroupBoxSignalGeneratorColors";
-            this.BroupBoxSignalGeneratorColors.TabStop = false;
+            resources.ApplyResources(this.GroupBoxSignalGeneratorColors, "GroupBoxSignalGeneratorColors");
+            this.GroupBoxSignalGeneratorColors.Controls.Add(this.LabelColorsSignalGeneratorCh1);
+            this.GroupBoxSignalGeneratorColors.Controls.Add(this.PanelColorSignalGeneratorCh1);
+            this.GroupBoxSignalGeneratorColors.Controls.Add(this.PanelColorSignalGeneratorCh0);
+            this.GroupBoxSignalGeneratorColors.Controls.Add(this.LabelColorsSignalGeneratorCh0);
+            this.GroupBoxSignalGeneratorColors.Name = "GroupBoxSignalGeneratorColors";
+            this.GroupBoxSignalGeneratorColors.TabStop = false;
             // 
             // LabelColorsSignalGeneratorCh1
             // 
@@ -338,8 +338,8 @@ namespace Oscilloscope
             resources.ApplyResources(this, "$this");
             this.AutoScaleMode = System.Windows.Forms.AutoScaleMode.Font;
             this.CancelButton = this.ButtonCancel;
-            this.Controls.Add(this.BroupBoxSignalGeneratorColors);
-            this.Controls.Add(this.BroupBoxOscilloscopeColors);
+            this.Controls.Add(this.GroupBoxSignalGeneratorColors);
+            this.Controls.Add(this.GroupBoxOscilloscopeColors);
             this.Controls.Add(this.ButtonCancel);
             this.Controls.Add(this.ButtonOK);
             this.FormBorderStyle = System.Windows.Forms.FormBorderStyle.FixedDialog;
@@ -350,17 +350,17 @@ namespace Oscilloscope
             this.ShowInTaskbar = false;
             this.FormClosing += new System.Windows.Forms.FormClosingEventHandler(this.OnFormClosing);
             this.Shown += new System.EventHandler(this.OnFormShown);
-            this.BroupBoxOscilloscopeColors.ResumeLayout(false);
-            this.BroupBoxOscilloscopeColors.PerformLayout();
-            this.BroupBoxSignalGeneratorColors.ResumeLayout(false);
-            this.BroupBoxSignalGeneratorColors.PerformLayout();
+            this.GroupBoxOscilloscopeColors.ResumeLayout(false);
+            this.GroupBoxOscilloscopeColors.PerformLayout();
+            this.GroupBoxSignalGeneratorColors.ResumeLayout(false);
+            this.GroupBoxSignalGeneratorColors.PerformLayout();
             this.ResumeLayout(false);
 
         }
 
         private System.Windows.Forms.Button ButtonCancel;
         private System.Windows.Forms.Button ButtonOK;
-        private GroupBox BroupBoxOscilloscopeColors;
+        private GroupBox GroupBoxOscilloscopeColors;
         private Label LabelColorsOscilloscopeCh0;
         private Panel PanelColorOscilloscopeCh0;
         private Panel PanelColorOscilloscopeTrigger;
@@ -371,7 +371,7 @@ namespace Oscilloscope
         private Label LabelColorsOscilloscopeCh3;
         private Label LabelColorsOscilloscopeCh2;
         private Label LabelColorsOscilloscopeCh1;
-        private GroupBox BroupBoxSignalGeneratorColors;
+        private GroupBox GroupBoxSignalGeneratorColors;
         private Label LabelColorsSignalGeneratorCh1;
         private Panel PanelColorSignalGeneratorCh1;
         private Panel PanelColorSignalGeneratorCh0;

@@ -34,7 +34,7 @@ namespace Oscilloscope
             System.ComponentModel.ComponentResourceManager resources = new System.ComponentModel.ComponentResourceManager(typeof(FormTargetInfo));
             this.ButtonOK = new System.Windows.Forms.Button();
             this.LabelValueBoard = new System.Windows.Forms.Label();
-            this.LabelTitleBoad = new System.Windows.Forms.Label();
+            this.LabelTitleBoard = new System.Windows.Forms.Label();
             this.LabelTitleAnalogInputs = new System.Windows.Forms.Label();
             this.LabelTitleAnalogOutputs = new System.Windows.Forms.Label();
             this.LabelTitleFirmwareVersion = new System.Windows.Forms.Label();
@@ -57,10 +57,10 @@ namespace Oscilloscope
             resources.ApplyResources(this.LabelValueBoard, "LabelValueBoard");
             this.LabelValueBoard.Name = "LabelValueBoard";
             // 
-            // LabelTitleBoad
+            // LabelTitleBoard
             // 
-            resources.ApplyResources(this.LabelTitleBoad, "LabelTitleBoad");
-            this.LabelTitleBoad.Name = "LabelTitleBoad";
+            resources.ApplyResources(this.LabelTitleBoard, "LabelTitleBoard");
+            this.LabelTitleBoard.Name = "LabelTitleBoard";
             // 
             // LabelTitleAnalogInputs
             // 
@@ -111,7 +111,7 @@ namespace Oscilloscope
             this.Controls.Add(this.LabelTitleFirmwareVersion);
             this.Controls.Add(this.LabelTitleAnalogOutputs);
             this.Controls.Add(this.LabelTitleAnalogInputs);
-            this.Controls.Add(this.LabelTitleBoad);
+            this.Controls.Add(this.LabelTitleBoard);
             this.Controls.Add(this.LabelValueRTLVersion);
             this.Controls.Add(this.LabelValueFirmwareVersion);
             this.Controls.Add(this.LabelValueAnalogOutputs);
@@ -133,7 +133,7 @@ namespace Oscilloscope
         private Button ButtonOK;
         private Label LabelValueBoard;
 
-        private Label LabelTitleBoad;
+        private Label LabelTitleBoard;
         private Label LabelTitleAnalogInputs;
         private Label LabelTitleAnalogOutputs;
         private Label LabelTitleFirmwareVersion;
