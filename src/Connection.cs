@@ -241,7 +241,7 @@ namespace Oscilloscope
         return true;
     }
     //-----------------------------------------------------------------------------
-    public bool CmdGetMexFifoLevel(ref ushort maxFifoLevel)
+    public bool CmdGetMaxFifoLevel(ref ushort maxFifoLevel)
     {
       if (this.ProtocolProcessor.GetMaxFifoLevel(ref maxFifoLevel) != ProtocolProcessor.ProtocolReponses.RSP_OK)
         return false;
@@ -249,7 +249,7 @@ namespace Oscilloscope
         return true;
     }
     //-----------------------------------------------------------------------------
-    public bool CmdResetMexFifoLevel()
+    public bool CmdResetMaxFifoLevel()
     {
       if (this.ProtocolProcessor.ResetMaxFifoLevel() != ProtocolProcessor.ProtocolReponses.RSP_OK)
         return false;

@@ -110,9 +110,9 @@ namespace Oscilloscope
         {
           stopWatch.Restart();
           ushort maxFifoLevel = 0;
-          if (this.Connection.CmdGetMexFifoLevel(ref maxFifoLevel))
+          if (this.Connection.CmdGetMaxFifoLevel(ref maxFifoLevel))
           {
-            if (this.Connection.CmdResetMexFifoLevel())
+            if (this.Connection.CmdResetMaxFifoLevel())
               MaxFifoLevel = maxFifoLevel;
             else
             {

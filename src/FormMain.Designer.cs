@@ -196,7 +196,7 @@ namespace Oscilloscope
             this.NumericUpDownOffset.Minimum = new decimal(new int[] { 10, 0, 0, -2147483648 });
             this.NumericUpDownOffset.Name = "NumericUpDownOffset";
             this.NumericUpDownOffset.ValueChanged += new System.EventHandler(this.OnOffsetChanged);
-            this.NumericUpDownOffset.Click += new System.EventHandler(this.OnOsciloscopeControlsClick);
+            this.NumericUpDownOffset.Click += new System.EventHandler(this.OnOscilloscopeControlsClick);
             // 
             // GroupBoxVoltsDiv
             // 
@@ -211,7 +211,7 @@ namespace Oscilloscope
             this.DomainUpDownVoltsDiv.Name = "DomainUpDownVoltsDiv";
             this.DomainUpDownVoltsDiv.ReadOnly = true;
             this.DomainUpDownVoltsDiv.SelectedItemChanged += new System.EventHandler(this.OnVoltsByDivItemChanged);
-            this.DomainUpDownVoltsDiv.Click += new System.EventHandler(this.OnOsciloscopeControlsClick);
+            this.DomainUpDownVoltsDiv.Click += new System.EventHandler(this.OnOscilloscopeControlsClick);
             // 
             // GroupBoxSecDiv
             // 
@@ -226,7 +226,7 @@ namespace Oscilloscope
             this.DomainUpDownSecDiv.Name = "DomainUpDownSecDiv";
             this.DomainUpDownSecDiv.ReadOnly = true;
             this.DomainUpDownSecDiv.SelectedItemChanged += new System.EventHandler(this.OnSecByDivItemChanged);
-            this.DomainUpDownSecDiv.Click += new System.EventHandler(this.OnOsciloscopeControlsClick);
+            this.DomainUpDownSecDiv.Click += new System.EventHandler(this.OnOscilloscopeControlsClick);
             // 
             // GroupBoxInput
             // 

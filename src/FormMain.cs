@@ -91,7 +91,7 @@ namespace Oscilloscope
             }
             if (CheckedListBoxInputChannel.SelectedIndex == -1)
             {
-                EnableDisableSignalGeneradorControls(false);
+                EnableDisableSignalGeneratorControls(false);
             }
         }
 
@@ -136,7 +136,7 @@ namespace Oscilloscope
             baseKey.SetValue("InputChannel" + e.Index, (ShadowMemory.InputChannelList[e.Index]) ? 1 : 0);
             
             UpdateOscilloscopeProperties();
-            OnOsciloscopeControlsClick(null, null);
+            OnOscilloscopeControlsClick(null, null);
             if (OscilloscopeRunning)
             {
                 // Stopping and starting again makes the running acquisition pick up the new
@@ -162,7 +162,7 @@ namespace Oscilloscope
             // values again.
             DomainUpDownVoltsDiv.SelectedItem = ShadowMemory.InputVoltsByDivKeyList[selected];
             NumericUpDownOffset.Value = (decimal) ShadowMemory.InputOffsetList[selected];
-            OnOsciloscopeControlsClick(null, null);
+            OnOscilloscopeControlsClick(null, null);
         }
 
         private void OnSecByDivItemChanged(object sender, EventArgs e)
@@ -172,7 +172,7 @@ namespace Oscilloscope
             RegistryKey baseKey = GetUserDHWKey();
             baseKey.SetValue("SecondsByDivision", Convert.ToString(DomainUpDownSecDiv.SelectedItem));
 
-            OnOsciloscopeControlsClick(null, null);
+            OnOscilloscopeControlsClick(null, null);
             if (OscilloscopeRunning)
             {
                 OnOscilloscopeStartStop(null, null);
@@ -180,7 +180,7 @@ namespace Oscilloscope
             }
         }
 
-        private void OnOsciloscopeControlsClick(object sender, EventArgs e)
+        private void OnOscilloscopeControlsClick(object sender, EventArgs e)
         {
             Oscilloscope.PushChannelToTop(CheckedListBoxInputChannel.SelectedIndex);
             // Called directly to redraw at once without waiting for the timer.
@@ -220,7 +220,7 @@ namespace Oscilloscope
                                             Convert.ToDecimal(VoltsByDivMap[key] / 10);
             }
             UpdateOscilloscopeProperties();
-            OnOsciloscopeControlsClick(null, null);
+            OnOscilloscopeControlsClick(null, null);
         }
 
         private void OnOffsetChanged(object sender, EventArgs e)
@@ -237,7 +237,7 @@ namespace Oscilloscope
 
             Oscilloscope.DrawOscilloscope = true;
             UpdateOscilloscopeProperties();
-            OnOsciloscopeControlsClick(null, null);  
+            OnOscilloscopeControlsClick(null, null);  
         }
 
         private void OnTriggerLevelChanged(object sender, EventArgs e)
@@ -289,10 +289,10 @@ namespace Oscilloscope
             int selected = CheckedListBoxOutputChannel.SelectedIndex;
             if (selected == -1)
             {
-                EnableDisableSignalGeneradorControls(false);
+                EnableDisableSignalGeneratorControls(false);
                 return;
             }
-            EnableDisableSignalGeneradorControls(true);
+            EnableDisableSignalGeneratorControls(true);
 
             ComboBoxType.SelectedIndex = ShadowMemory.OutputSignalTypeList[selected];
             // Each assignment raises that control's change handler for the same channel. While the
@@ -1450,7 +1450,7 @@ namespace Oscilloscope
             return true;
         }
 
-        private void EnableDisableSignalGeneradorControls(bool enabled)
+        private void EnableDisableSignalGeneratorControls(bool enabled)
         {
             DomainUpDownFreqMult.Enabled = enabled;
             NumericUpDownAmplitude.Enabled = enabled;
