@@ -516,7 +516,7 @@ namespace Oscilloscope
             double[] CenterY = Enumerable.Repeat<double>(0, 4).ToArray();
             double[] Gain = Enumerable.Repeat<double>(0, 4).ToArray();
 
-            Pen GreenPen = new Pen(Color.Red);
+            Pen TracePen = new Pen(Color.Red);
             Color[] SamplesColorList = new Color[4];
             double[] SamplesOffsetList = new double[4];
             uint ActiveSamplesChannels = 0;
@@ -543,21 +543,20 @@ namespace Oscilloscope
                 }
             }
 
-            // Despite its name, the time base is in seconds, the same unit as SecByDivision.
-            double PixelByNsTime = (GridWidth - 1) / (NumTimeDivisions * SecByDivision);
+            double PixelsPerSecond = (GridWidth - 1) / (NumTimeDivisions * SecByDivision);
 
-            uint AcquiredSamplingRate = (uint)windowData.SamplesChannelList.Where(x => x).Count();
+            uint NumActiveChannels = (uint)windowData.SamplesChannelList.Where(x => x).Count();
             for(uint SamplesIndex = ActiveSamplesChannels; SamplesIndex < windowData.Samples.Count(); ++SamplesIndex)
             {
-                GreenPen.Color = SamplesColorList[SamplesActiveChannel];
+                TracePen.Color = SamplesColorList[SamplesActiveChannel];
                 // Samples are interleaved across channels, so the index is divided by the channel
                 // count to get each channel's own time position.
-                iNew = (int)((PixelByNsTime * SamplesIndex * windowData.SamplingTime) / AcquiredSamplingRate);
+                iNew = (int)((PixelsPerSecond * SamplesIndex * windowData.SamplingTime) / NumActiveChannels);
 
                 RealTimeSamples[SamplesActiveChannel] = (windowData.Samples[SamplesIndex] * CoeffAVolts) + CoeffBVolts + SamplesOffsetList[SamplesActiveChannel];
                 jNew = (int)((RealTimeSamples[SamplesActiveChannel] * Gain[SamplesActiveChannel]) + CenterY[SamplesActiveChannel]);
 
-                canvas.DrawLine(GreenPen, PlotX[SamplesActiveChannel], PlotY[SamplesActiveChannel], iNew, jNew);
+                canvas.DrawLine(TracePen, PlotX[SamplesActiveChannel], PlotY[SamplesActiveChannel], iNew, jNew);
 
                 PlotX[SamplesActiveChannel] = iNew;
                 PlotY[SamplesActiveChannel] = jNew;
@@ -567,7 +566,7 @@ namespace Oscilloscope
                     SamplesActiveChannel = 0;
             }
 
-            GreenPen.Dispose();
+            TracePen.Dispose();
             canvas.Dispose();
         }
 
@@ -579,7 +578,7 @@ namespace Oscilloscope
             }
 
             Graphics canvas = Graphics.FromImage(DisplayBuffer);
-            Pen GreenPen = new Pen(Color.Red);
+            Pen TracePen = new Pen(Color.Red);
 
             canvas.ScaleTransform(1, -1);
             canvas.TranslateTransform(0, -Height);
@@ -593,7 +592,7 @@ namespace Oscilloscope
             double[] Gain = VoltsByDivisionList.Select(v => 2 * CenterY / (v * NumVoltsDivisions)).ToArray();
             // One sample period is taken off so that the last sample of a full screen lands on the
             // last pixel column.
-            double PixelPerNsTime = (GridWidth - 1) / (NumTimeDivisions * SecByDivision - ContinuousAcquisition.SamplingTime);
+            double PixelsPerSecond = (GridWidth - 1) / (NumTimeDivisions * SecByDivision - ContinuousAcquisition.SamplingTime);
             uint SamplesIndex = 0;
             int ActiveChannel = 0;
             short[] ActiveChannelList = new short[4];
@@ -639,7 +638,7 @@ namespace Oscilloscope
 
             // X is the column where this batch will end, so the band from the last position up to
             // X is erased before drawing. This makes the trace overwrite the screen like a sweep.
-            int X = (int)(PixelPerNsTime * ((ContinuousSamplesIndex + size - SamplesIndex - NumActiveChannels) % ContinuousSamples.Count()) * ContinuousAcquisition.SamplingTime / NumActiveChannels);
+            int X = (int)(PixelsPerSecond * ((ContinuousSamplesIndex + size - SamplesIndex - NumActiveChannels) % ContinuousSamples.Count()) * ContinuousAcquisition.SamplingTime / NumActiveChannels);
 
             bool EraseUpdatedZone = true;
             // Was erased somewhere in the screen
@@ -734,18 +733,18 @@ namespace Oscilloscope
             // No new samples to break the loop and finish the function execution
             if(SamplesIndex >= size)
             {
-                GreenPen.Dispose();
+                TracePen.Dispose();
                 canvas.Dispose();
                 return;
             }
 
             do
             {
-                GreenPen.Color = ColorList[ActiveChannelList[Channel]];
+                TracePen.Color = ColorList[ActiveChannelList[Channel]];
 
                 // The x position comes from the write index in the history buffer, so the trace
                 // wraps to the left edge exactly when the buffer wraps.
-                int x = (int)(PixelPerNsTime * (ContinuousSamplesIndex / NumActiveChannels) * ContinuousAcquisition.SamplingTime);
+                int x = (int)(PixelsPerSecond * (ContinuousSamplesIndex / NumActiveChannels) * ContinuousAcquisition.SamplingTime);
 
                 double RealTimeSample = (samples[SamplesIndex] * CoeffAVolts) + CoeffBVolts + OffsetList[ActiveChannelList[Channel]];
                 int Y = (int)((RealTimeSample * Gain[ActiveChannelList[Channel]]) + CenterY);
@@ -753,16 +752,16 @@ namespace Oscilloscope
 
                 if(LastX <= x)
                 {
-                    canvas.DrawLine(GreenPen, LastX, LastY[ActiveChannelList[Channel]], x, Y);
+                    canvas.DrawLine(TracePen, LastX, LastY[ActiveChannelList[Channel]], x, Y);
                 }
                 else
                 {
                     // There is space empty between the latest sample and the screen end
                     NewPlotX = GridWidth + x;
-                    canvas.DrawLine(GreenPen, LastX, LastY[ActiveChannelList[Channel]], NewPlotX, Y);
+                    canvas.DrawLine(TracePen, LastX, LastY[ActiveChannelList[Channel]], NewPlotX, Y);
                     // There is space empty between the screen begin to new sample byte x
                     NewPlotX = -(GridWidth - LastX);
-                    canvas.DrawLine(GreenPen, NewPlotX, LastY[ActiveChannelList[Channel]], x, Y);
+                    canvas.DrawLine(TracePen, NewPlotX, LastY[ActiveChannelList[Channel]], x, Y);
                 }
 
                 LastY[ActiveChannelList[Channel]] = Y;
@@ -788,7 +787,7 @@ namespace Oscilloscope
                 ++SamplesIndex;
             } while(SamplesIndex < size);
 
-            GreenPen.Dispose();
+            TracePen.Dispose();
             canvas.Dispose();
         }
 

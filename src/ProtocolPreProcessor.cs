@@ -185,18 +185,16 @@ namespace Oscilloscope
             command = tmpCommand;
             cmdSize += 4;
 
-            byte[] xx = BitConverter.GetBytes(SequenceNumber);
-            xx.CopyTo(command, 0);
+            BitConverter.GetBytes(SequenceNumber).CopyTo(command, 0);
 
             // The CRC covers the sequence number and the payload, and is stored after them.
             UInt16 crc = CRC.CRC16(command, cmdSize - Constants.DATA_CHECK_LENGTH);
-            byte[] ww = BitConverter.GetBytes(crc);
-            ww.CopyTo(command, cmdSize - Constants.DATA_CHECK_LENGTH);
+            BitConverter.GetBytes(crc).CopyTo(command, cmdSize - Constants.DATA_CHECK_LENGTH);
 
             // Worst case: every byte escaped to 2 bytes, plus the start and end tokens.
-            byte[] command2 = new byte[2 + 2 * cmdSize];
+            byte[] frame = new byte[2 + 2 * cmdSize];
 
-            command2[0] = Constants.DATA_START_TOKEN;
+            frame[0] = Constants.DATA_START_TOKEN;
             uint i2 = 1;
             for (uint i1 = 0; i1 < cmdSize; i1++)
             {
@@ -204,20 +202,20 @@ namespace Oscilloscope
                     command[i1] == Constants.DATA_END_TOKEN ||
                     command[i1] == Constants.DATA_ESCAPE_TOKEN)
                 {
-                    command2[i2++] = Constants.DATA_ESCAPE_TOKEN;
+                    frame[i2++] = Constants.DATA_ESCAPE_TOKEN;
                     // An escaped byte is sent bitwise inverted, so a token value never appears
                     // inside the frame body.
-                    command2[i2++] = (byte)~command[i1];
+                    frame[i2++] = (byte)~command[i1];
                 }
                 else
                 {
-                    command2[i2++] = command[i1];
+                    frame[i2++] = command[i1];
                 }
             }
 
-            command2[i2++] = Constants.DATA_END_TOKEN;
+            frame[i2++] = Constants.DATA_END_TOKEN;
 
-            command = command2;
+            command = frame;
             cmdSize = i2;
         }
     }

@@ -383,7 +383,7 @@ namespace Oscilloscope
             byte[] cmd = new byte[1 + 1 + (1 + 5 * 8) * numberOfChannels];
             cmd[0] = (byte)ProtocolCommands.CMD_START_SIGNAL_GENERATION;
             cmd[1] = GetChannelMask(channelList);
-            uint one = 1 + 1;
+            uint offset = 1 + 1;
 
             // Blocks follow channel order and are present only for enabled channels, matching the
             // bits in the mask byte.
@@ -391,25 +391,25 @@ namespace Oscilloscope
             {
                 if (channelList[i] == true)
                 {
-                    cmd[one] = signalType[i];
-                    one += 1;
-                    BitConverter.GetBytes(signalFrequency[i]).CopyTo(cmd, one);
-                    one += 8;
-                    BitConverter.GetBytes(signalAmplitude[i]).CopyTo(cmd, one);
-                    one += 8;
-                    BitConverter.GetBytes(signalOffset[i]).CopyTo(cmd, one);
-                    one += 8;
-                    BitConverter.GetBytes(signalDutyCycle[i]).CopyTo(cmd, one);
-                    one += 8;
-                    BitConverter.GetBytes(signalPhase[i]).CopyTo(cmd, one);
-                    one += 8;
+                    cmd[offset] = signalType[i];
+                    offset += 1;
+                    BitConverter.GetBytes(signalFrequency[i]).CopyTo(cmd, offset);
+                    offset += 8;
+                    BitConverter.GetBytes(signalAmplitude[i]).CopyTo(cmd, offset);
+                    offset += 8;
+                    BitConverter.GetBytes(signalOffset[i]).CopyTo(cmd, offset);
+                    offset += 8;
+                    BitConverter.GetBytes(signalDutyCycle[i]).CopyTo(cmd, offset);
+                    offset += 8;
+                    BitConverter.GetBytes(signalPhase[i]).CopyTo(cmd, offset);
+                    offset += 8;
                 }
             }
 
             byte[] rsp = null;
             UInt32 rspSize = 0;
 
-            PreProcessor.ExecuteCommand(cmd, one, ref rsp, ref rspSize);
+            PreProcessor.ExecuteCommand(cmd, offset, ref rsp, ref rspSize);
 
             if (rspSize == 0)
             {

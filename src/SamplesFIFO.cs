@@ -45,7 +45,7 @@ namespace Oscilloscope
 
         public void GetSamples(short[] samples, ref uint size, bool[] channelList)
         {
-            uint GetAdditionalSamples = 0;
+            uint NumSamplesGot = 0;
             uint NumActiveChannels = (uint)ChannelList.Where(x => x).Count();
 
             Array.Copy(ChannelList, channelList, 4);
@@ -55,7 +55,7 @@ namespace Oscilloscope
 
             // Each sample is read without waiting. Partial groups stay in TemporarySamples until a
             // later call completes them, which keeps the channel order.
-            while(GetAdditionalSamples < size && FilledSampleSemaphore.WaitOne(0))
+            while(NumSamplesGot < size && FilledSampleSemaphore.WaitOne(0))
             {
                 TemporarySamples[TemporarySamplesIndex] = Samples[GetIndex];
                 if(++GetIndex >= NumSamples)
@@ -73,14 +73,14 @@ namespace Oscilloscope
 
                 if(NumTemporarySamples >= NumActiveChannels)
                 {
-                    Array.Copy(TemporarySamples, 0, samples, GetAdditionalSamples, NumActiveChannels);
+                    Array.Copy(TemporarySamples, 0, samples, NumSamplesGot, NumActiveChannels);
                     NumTemporarySamples = 0;
                     TemporarySamplesIndex = 0;
-                    GetAdditionalSamples += NumActiveChannels;
+                    NumSamplesGot += NumActiveChannels;
                 }
             }
 
-            size = GetAdditionalSamples;
+            size = NumSamplesGot;
         }
 
         public void PutSamples(short[] samples, uint size)

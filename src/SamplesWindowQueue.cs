@@ -47,8 +47,7 @@ namespace Oscilloscope
 
             // The stop event is listed first, so a stop takes priority when both handles are
             // signaled.
-            int Event = WaitHandle.WaitAny(handles);
-            switch(Event)
+            switch(WaitHandle.WaitAny(handles))
             {
                 case 0:
                     // The stopEvent has been signaled or abandoned
@@ -93,8 +92,7 @@ namespace Oscilloscope
         /// </summary>
         public WindowData GetLastFilledWindow()
         {
-            bool SamplesOldReadIndex = FilledWindowSemaphore.WaitOne(0);
-            if(!SamplesOldReadIndex)
+            if(!FilledWindowSemaphore.WaitOne(0))
             {
                 return null;
             }

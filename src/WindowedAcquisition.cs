@@ -73,12 +73,12 @@ namespace Oscilloscope
             double time = SecByDivision * NumTimeDivisions;
             // Example: 10 divisions of 1 ms, a 10000-sample buffer and 2 channels give 0.01 / 5000
             // = 2e-6 per sample.
-            double SamplingRate = time / (Connection.GetNumSamplesADBuffer() / numCHEnableBits);
+            double samplingTime = time / (Connection.GetNumSamplesADBuffer() / numCHEnableBits);
 
             uint NumRequestedSamplesPerChannel = 0;
-            double samplingWindowTime = 0;
-            bool connected = Connection.CmdStartWindowedAcquisition(ChannelList, TriggerChannel, SamplingRate, time,
-                TriggerLevel, ref samplingWindowTime, ref NumRequestedSamplesPerChannel);
+            double effectiveSamplingTime = 0;
+            bool connected = Connection.CmdStartWindowedAcquisition(ChannelList, TriggerChannel, samplingTime, time,
+                TriggerLevel, ref effectiveSamplingTime, ref NumRequestedSamplesPerChannel);
             if (connected == false)
             {
                 // A disconnect caused by a stop request is not reported to the form.
@@ -187,7 +187,7 @@ namespace Oscilloscope
                 // The metadata is copied into the window before PutFilledWindow, so the consumer
                 // always sees a complete window.
                 ChannelList.CopyTo(windowData.SamplesChannelList, 0);
-                windowData.SamplingTime = samplingWindowTime;
+                windowData.SamplingTime = effectiveSamplingTime;
                 windowData.NumTimeDivisions = NumTimeDivisions;
 
                 WindowQueue.PutFilledWindow();
