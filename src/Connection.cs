@@ -78,11 +78,11 @@ namespace Oscilloscope
       ProtocolProcessor.ProtocolReponses response = this.ProtocolProcessor.GetProtocolType(ref protocolType);
       if (response == (ProtocolProcessor.ProtocolReponses.RSP_OK))
       {
-        // Only protocol type 20130712 is accepted. 20120207 gets its own message, and any other
-        // value is reported as an unexpected client.
-        if (protocolType != 20130712)
+        // Only ProtocolID is accepted. ProtocolIDOld gets its own message, and any other value
+        // is reported as an unexpected client.
+        if (protocolType != ProtocolProcessor.ProtocolID)
         {
-          if (protocolType == 20120207)
+          if (protocolType == ProtocolProcessor.ProtocolIDOld)
             System.Windows.Forms.MessageBox.Show(ResourceMain.OldProtocol, 
               ResourceMain.OldProtocolCaption, MessageBoxButtons.OK, MessageBoxIcon.Error);
           else

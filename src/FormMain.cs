@@ -829,7 +829,7 @@ namespace Oscilloscope
                 {
                     baseKey.SetValue("OscilloscopeColors" + i, ShadowMemory.OscilloscopeColorList[i].ToArgb());
                 }
-                for (int i = 0; i < 2; ++i)
+                for (int i = 0; i < HardwareDefines.NumDAChannels; ++i)
                 {
                     baseKey.SetValue("SignalGeneratorColors" + i,
                                      ShadowMemory.SignalGeneratorColorList[i].ToArgb());
@@ -1004,7 +1004,7 @@ namespace Oscilloscope
                 int value = Convert.ToInt32(baseKey.GetValue("OscilloscopeColors" + i));
                 ShadowMemory.OscilloscopeColorList[i] = Color.FromArgb(value);
             }
-            for (int i = 0; i < 2; ++i)
+            for (int i = 0; i < HardwareDefines.NumDAChannels; ++i)
             {
                 if (baseKey.GetValue("SignalGeneratorColors" + i) == null)
                 {
@@ -1046,7 +1046,7 @@ namespace Oscilloscope
                 ShadowMemory.InputTriggerLevel = 0;
             }
 
-            for (int i = 0; i < 2; ++i)
+            for (int i = 0; i < HardwareDefines.NumDAChannels; ++i)
             {
                 bool value = ((Convert.ToInt32(baseKey.GetValue("OutputChannel" + i, 0))) == 0)
                                                                            ? false : true;
@@ -1177,7 +1177,7 @@ namespace Oscilloscope
 
         private void UpdateSignalGenerator()
         {
-            for (int i = 0; i < 2; ++i) 
+            for (int i = 0; i < HardwareDefines.NumDAChannels; ++i) 
             {
                 SignalGenerator.ChannelList[i] = ShadowMemory.OutputChannelList[i];
                 SignalGenerator.TypeList[i] = (byte) ShadowMemory.OutputSignalTypeList[i];
@@ -1209,7 +1209,7 @@ namespace Oscilloscope
             }
             // The oscilloscope always has four channel slots. Slots beyond the board's channel
             // count are switched off and zeroed.
-            for (int i = 0; i < 4; ++i)
+            for (int i = 0; i < HardwareDefines.NumADChannels; ++i)
             {
                 if (i < HardwareDefines.GetAcquisitionDefines(ShadowMemory.Target.BoardMajor,
                                 ShadowMemory.Target.BoardMinor,
@@ -1475,14 +1475,13 @@ namespace Oscilloscope
         /// </summary>
         private void EnableDisableDutyCycleControl(int channel)
         {
-            int type = ShadowMemory.OutputSignalTypeList[channel];
-            switch (type)
+            switch ((SignalType)ShadowMemory.OutputSignalTypeList[channel])
             {
-                case 0: GroupBoxDutyCycle.Enabled = false;
+                case SignalType.SINE: GroupBoxDutyCycle.Enabled = false;
                     break;
-                case 1: GroupBoxDutyCycle.Enabled = true;
+                case SignalType.SQUARE: GroupBoxDutyCycle.Enabled = true;
                     break;
-                case 2: GroupBoxDutyCycle.Enabled = true;
+                case SignalType.TRIANGULAR: GroupBoxDutyCycle.Enabled = true;
                     break;
                 default: throw new Exception(ResourceMain.InternalError
                          + GetType().Name + "."
@@ -1516,7 +1515,7 @@ namespace Oscilloscope
             }
 
             CheckedListBoxOutputChannel.Items.Clear();
-            for (int i = 0; i < 2; ++i)
+            for (int i = 0; i < HardwareDefines.NumDAChannels; ++i)
             {
                 CheckedListBoxOutputChannel.Items.Add(ResourceMain.Channel + " "
                                 + HardwareDefines.GetSignalGeneratorChannelLabels(target.BoardMajor, target.BoardMinor)[i]);

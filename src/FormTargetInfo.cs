@@ -14,7 +14,7 @@ namespace Oscilloscope
 
             // The channel count depends on board major, minor and RTL revision together.
             LabelValueAnalogInputs.Text = Convert.ToString(HardwareDefines.GetAcquisitionDefines(tv.BoardMajor, tv.BoardMinor, tv.RTLRevision).NumChannels);
-            LabelValueAnalogOutputs.Text = Convert.ToString(2);
+            LabelValueAnalogOutputs.Text = Convert.ToString(HardwareDefines.NumDAChannels);
             // For example, firmware 1, 2 and 5 shows as "1.2.5".
             LabelValueFirmwareVersion.Text = tv.FirmwareMajor + "." + tv.FirmwareMinor + "." + tv.FirmwareRevision;
             LabelValueRTLVersion.Text = Convert.ToString(tv.RTLRevision);

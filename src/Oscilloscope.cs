@@ -69,7 +69,7 @@ namespace Oscilloscope
         private ContinuousAcquisition ContinuousAcquisition;
         private WindowData LastWindowData;
 
-        private bool[] ContinuousSamplesChannelList = new bool[4];
+        private bool[] ContinuousSamplesChannelList = new bool[HardwareDefines.NumADChannels];
         private short[] ContinuousSamples;
         private uint ContinuousSamplesIndex;
         private uint ContinuousSamplesFilledCount;
@@ -100,11 +100,11 @@ namespace Oscilloscope
             WindowedAcquisition = new WindowedAcquisition(connection);
             ContinuousAcquisition = new ContinuousAcquisition(connection);
 
-            ChannelList = Enumerable.Repeat<bool>(false, 4).ToArray();
-            VoltsByDivisionList = Enumerable.Repeat<double>(0, 4).ToArray();
+            ChannelList = Enumerable.Repeat<bool>(false, HardwareDefines.NumADChannels).ToArray();
+            VoltsByDivisionList = Enumerable.Repeat<double>(0, HardwareDefines.NumADChannels).ToArray();
             TriggerLevel = 0;
             TriggerChannel = 0;
-            OffsetList = Enumerable.Repeat<double>(0, 4).ToArray();
+            OffsetList = Enumerable.Repeat<double>(0, HardwareDefines.NumADChannels).ToArray();
             ColorList = new Color[5];
             Target = target;
         }
@@ -144,7 +144,7 @@ namespace Oscilloscope
                 // -1 marks that no point has been drawn yet, so the next batch seeds the trace
                 // start instead of drawing a line from stale coordinates.
                 LastX = -1;
-                LastY = Enumerable.Repeat<int>(-1, 4).ToArray();
+                LastY = Enumerable.Repeat<int>(-1, HardwareDefines.NumADChannels).ToArray();
                 LastXErased = -1;
                 Erase();
                 DrawGrid();
@@ -223,7 +223,7 @@ namespace Oscilloscope
                     // The buffer size limits a single update to at most one screen of samples.
                     short[] Samples = new short[NumSamplesToGet];
                     uint Size = NumSamplesToGet;
-                    bool[] SamplesChannelList = new bool[4];
+                    bool[] SamplesChannelList = new bool[HardwareDefines.NumADChannels];
                     ContinuousAcquisition.GetSamples(Samples, ref Size, SamplesChannelList);
 
                     if(Size > 0)
@@ -267,7 +267,7 @@ namespace Oscilloscope
                         // left edge, seeding the trace start as after a start.
                         ContinuousSamplesIndex = 0;
                         LastX = -1;
-                        LastY = Enumerable.Repeat<int>(-1, 4).ToArray();
+                        LastY = Enumerable.Repeat<int>(-1, HardwareDefines.NumADChannels).ToArray();
                         // The replayed samples are not new, so the filled count must not grow.
                         uint FilledCount = ContinuousSamplesFilledCount;
                         DrawContinuousSamples(ContinuousSamples, FilledCount, ContinuousSamplesChannelList);
@@ -392,7 +392,7 @@ namespace Oscilloscope
         private void DrawChannelsOffsetAndTriggerLevel()
         {
             int OffsetYCoord = 0;
-            Graphics canvas = Graphics.FromImage(DisplayBuffer); ;
+            Graphics canvas = Graphics.FromImage(DisplayBuffer);
             SolidBrush Brush = new SolidBrush(Color.Black);
 
             // The left margin is cleared first so arrows from earlier positions do not remain on
@@ -507,23 +507,23 @@ namespace Oscilloscope
             canvas.TranslateTransform(LeftMargin, TopMargin);
             canvas.SetClip(new Rectangle(0, 0, GridWidth, GridHeight));
 
-            double[] RealTimeSamples = Enumerable.Repeat<double>(0, 4).ToArray();
-            int[] PlotX = Enumerable.Repeat<int>(0, 4).ToArray();
+            double[] RealTimeSamples = Enumerable.Repeat<double>(0, HardwareDefines.NumADChannels).ToArray();
+            int[] PlotX = Enumerable.Repeat<int>(0, HardwareDefines.NumADChannels).ToArray();
             int iNew;
-            int[] PlotY = Enumerable.Repeat<int>(0, 4).ToArray();
+            int[] PlotY = Enumerable.Repeat<int>(0, HardwareDefines.NumADChannels).ToArray();
             int jNew;
 
-            double[] CenterY = Enumerable.Repeat<double>(0, 4).ToArray();
-            double[] Gain = Enumerable.Repeat<double>(0, 4).ToArray();
+            double[] CenterY = Enumerable.Repeat<double>(0, HardwareDefines.NumADChannels).ToArray();
+            double[] Gain = Enumerable.Repeat<double>(0, HardwareDefines.NumADChannels).ToArray();
 
             Pen TracePen = new Pen(Color.Red);
-            Color[] SamplesColorList = new Color[4];
-            double[] SamplesOffsetList = new double[4];
+            Color[] SamplesColorList = new Color[HardwareDefines.NumADChannels];
+            double[] SamplesOffsetList = new double[HardwareDefines.NumADChannels];
             uint ActiveSamplesChannels = 0;
             byte SamplesActiveChannel = 0;
 
             // Find active samples channels
-            for(byte i = 0; i < 4; ++i)
+            for(byte i = 0; i < HardwareDefines.NumADChannels; ++i)
             {
                 if(windowData.SamplesChannelList[i])
                 {
@@ -595,8 +595,8 @@ namespace Oscilloscope
             double PixelsPerSecond = (GridWidth - 1) / (NumTimeDivisions * SecByDivision - ContinuousAcquisition.SamplingTime);
             uint SamplesIndex = 0;
             int ActiveChannel = 0;
-            short[] ActiveChannelList = new short[4];
-            for(Channel = 0; Channel < 4; ++Channel)
+            short[] ActiveChannelList = new short[HardwareDefines.NumADChannels];
+            for(Channel = 0; Channel < HardwareDefines.NumADChannels; ++Channel)
             {
                 if(channelList[Channel])
                 {
@@ -629,7 +629,7 @@ namespace Oscilloscope
                 }
 
                 LastX = 0;
-                Array.Copy(channelList, ContinuousSamplesChannelList, 4);
+                Array.Copy(channelList, ContinuousSamplesChannelList, HardwareDefines.NumADChannels);
             }
 
             Channel = 0;

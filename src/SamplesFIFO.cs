@@ -17,13 +17,13 @@ namespace Oscilloscope
         private Semaphore EmptySampleSemaphore = new Semaphore((int)NumSamples, (int)NumSamples);
         private uint PutIndex;
         private uint GetIndex;
-        private short[] TemporarySamples = new short[4];
+        private short[] TemporarySamples = new short[HardwareDefines.NumADChannels];
         private ushort TemporarySamplesIndex;
         private ushort NumTemporarySamples;
 
         public SamplesFIFO()
         {
-            ChannelList = Enumerable.Repeat<bool>(false, 4).ToArray();
+            ChannelList = Enumerable.Repeat<bool>(false, HardwareDefines.NumADChannels).ToArray();
         }
 
         public void Reset(bool[] channelList)
@@ -38,9 +38,9 @@ namespace Oscilloscope
 
             TemporarySamplesIndex = 0;
             NumTemporarySamples = 0;
-            TemporarySamples = Enumerable.Repeat<short>(0, 4).ToArray();
+            TemporarySamples = Enumerable.Repeat<short>(0, HardwareDefines.NumADChannels).ToArray();
 
-            Array.Copy(channelList, ChannelList, 4);
+            Array.Copy(channelList, ChannelList, HardwareDefines.NumADChannels);
         }
 
         public void GetSamples(short[] samples, ref uint size, bool[] channelList)
@@ -48,7 +48,7 @@ namespace Oscilloscope
             uint NumSamplesGot = 0;
             uint NumActiveChannels = (uint)ChannelList.Where(x => x).Count();
 
-            Array.Copy(ChannelList, channelList, 4);
+            Array.Copy(ChannelList, channelList, HardwareDefines.NumADChannels);
             // The request is rounded down to whole channel groups, so callers always receive
             // complete time steps. If no channel is active this divides by zero.
             size = (size / NumActiveChannels) * NumActiveChannels;
@@ -63,7 +63,7 @@ namespace Oscilloscope
                     GetIndex = 0;
                 }
 
-                if(++TemporarySamplesIndex >= 4)
+                if(++TemporarySamplesIndex >= HardwareDefines.NumADChannels)
                 {
                     TemporarySamplesIndex = 0;
                 }

@@ -5,25 +5,24 @@ namespace Oscilloscope
 {
     /// <summary>
     /// Holds the settings last applied to the device. Input arrays are indexed by oscilloscope
-    /// channel (4) and output arrays by generator channel (2), so their lengths must stay in step
-    /// with those counts.
+    /// channel and output arrays by generator channel.
     /// </summary>
     public class ShadowMemory
     {
         public double InputTriggerLevel = 0;
         public int InputTriggerChannel = 0;
-        public bool[] InputChannelList = Enumerable.Repeat(false, 4).ToArray();
+        public bool[] InputChannelList = Enumerable.Repeat(false, HardwareDefines.NumADChannels).ToArray();
         public string InputSecByDivKey = "10 ms";
-        public string[] InputVoltsByDivKeyList = Enumerable.Repeat("100 mV", 4).ToArray();
-        public double[] InputOffsetList = Enumerable.Repeat(0D, 4).ToArray();
-        public bool[] OutputChannelList = Enumerable.Repeat(false, 2).ToArray();
-        public int[] OutputSignalTypeList = Enumerable.Repeat(0, 2).ToArray();
-        public double[] OutputFrequencyList = Enumerable.Repeat(0D, 2).ToArray();
-        public string[] OutputFrequencyMultiplierKeyList = Enumerable.Repeat("Hz", 2).ToArray();
-        public double[] OutputAmplitudeList = Enumerable.Repeat(0D, 2).ToArray();
-        public double[] OutputOffsetList = Enumerable.Repeat(0D, 2).ToArray();
-        public double[] OutputPhaseList = Enumerable.Repeat(0D, 2).ToArray();
-        public double[] OutputDutyCycleList = Enumerable.Repeat(0D, 2).ToArray();
+        public string[] InputVoltsByDivKeyList = Enumerable.Repeat("100 mV", HardwareDefines.NumADChannels).ToArray();
+        public double[] InputOffsetList = Enumerable.Repeat(0D, HardwareDefines.NumADChannels).ToArray();
+        public bool[] OutputChannelList = Enumerable.Repeat(false, HardwareDefines.NumDAChannels).ToArray();
+        public int[] OutputSignalTypeList = Enumerable.Repeat(0, HardwareDefines.NumDAChannels).ToArray();
+        public double[] OutputFrequencyList = Enumerable.Repeat(0D, HardwareDefines.NumDAChannels).ToArray();
+        public string[] OutputFrequencyMultiplierKeyList = Enumerable.Repeat("Hz", HardwareDefines.NumDAChannels).ToArray();
+        public double[] OutputAmplitudeList = Enumerable.Repeat(0D, HardwareDefines.NumDAChannels).ToArray();
+        public double[] OutputOffsetList = Enumerable.Repeat(0D, HardwareDefines.NumDAChannels).ToArray();
+        public double[] OutputPhaseList = Enumerable.Repeat(0D, HardwareDefines.NumDAChannels).ToArray();
+        public double[] OutputDutyCycleList = Enumerable.Repeat(0D, HardwareDefines.NumDAChannels).ToArray();
         public TargetVersion Target = new TargetVersion();
         public uint OscilloscopeNumTimeDivisions = 10U;
         public uint OscilloscopeNumVoltsDivisions = 8U;
@@ -32,7 +31,7 @@ namespace Oscilloscope
         /// index range.
         /// </summary>
         public Color[] OscilloscopeColorList = new Color[5];
-        public Color[] SignalGeneratorColorList = new Color[2];
+        public Color[] SignalGeneratorColorList = new Color[HardwareDefines.NumDAChannels];
         /// <summary>
         /// Sixteen slots, matching the custom colour list of the standard Windows colour dialog.
         /// </summary>

@@ -3,7 +3,6 @@ using System.Drawing; // Color, Pen, SystemPens
 using System.Drawing.Drawing2D; // DashStyle
 using System.Reflection; // MethodBase
 using System.Linq; // Enumerable
-using Oscilloscope;
 
 namespace Oscilloscope
 {
@@ -68,14 +67,14 @@ namespace Oscilloscope
 
             this.Connection = connection;
 
-            ChannelList = Enumerable.Repeat(false, 2).ToArray();
-            TypeList = Enumerable.Repeat((byte)0, 2).ToArray();
-            FrequencyList = Enumerable.Repeat(0.0, 2).ToArray();
-            AmplitudeList = Enumerable.Repeat(0.0, 2).ToArray();
-            OffsetList = Enumerable.Repeat(0.0, 2).ToArray();
-            DutyCycleList = Enumerable.Repeat(0.0, 2).ToArray();
-            PhaseList = Enumerable.Repeat(0.0, 2).ToArray();
-            ColorList = new Color[2] { Color.Red, Color.Yellow };
+            ChannelList = Enumerable.Repeat(false, HardwareDefines.NumDAChannels).ToArray();
+            TypeList = Enumerable.Repeat((byte)0, HardwareDefines.NumDAChannels).ToArray();
+            FrequencyList = Enumerable.Repeat(0.0, HardwareDefines.NumDAChannels).ToArray();
+            AmplitudeList = Enumerable.Repeat(0.0, HardwareDefines.NumDAChannels).ToArray();
+            OffsetList = Enumerable.Repeat(0.0, HardwareDefines.NumDAChannels).ToArray();
+            DutyCycleList = Enumerable.Repeat(0.0, HardwareDefines.NumDAChannels).ToArray();
+            PhaseList = Enumerable.Repeat(0.0, HardwareDefines.NumDAChannels).ToArray();
+            ColorList = new Color[HardwareDefines.NumDAChannels] { Color.Red, Color.Yellow };
         }
 
         /// <summary>
@@ -193,23 +192,22 @@ namespace Oscilloscope
             Graphics g = Graphics.FromImage(DisplayBuffer);
             g.Clear(Color.Black);
 
-            for (int k = 0; k < 2; k++)
+            for (int k = 0; k < HardwareDefines.NumDAChannels; k++)
             {
                 if (ChannelList[k] == false)
                 {
                     continue;
                 }
 
-                byte type = TypeList[k];
-                switch (type)
+                switch ((SignalType)TypeList[k])
                 {
-                    case 0:
+                    case SignalType.SINE:
                         DrawSine(ref g, k);
                         break;
-                    case 1:
+                    case SignalType.SQUARE:
                         DrawSquare(ref g, k);
                         break;
-                    case 2:
+                    case SignalType.TRIANGULAR:
                         DrawTriangular(ref g, k);
                         break;
                     default:

@@ -12,7 +12,7 @@ namespace Oscilloscope
 
         public WindowData()
         {
-            SamplesChannelList = Enumerable.Repeat<bool>(false, 4).ToArray();
+            SamplesChannelList = Enumerable.Repeat<bool>(false, HardwareDefines.NumADChannels).ToArray();
         }
 
         public WindowData Clone()

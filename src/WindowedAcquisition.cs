@@ -1,7 +1,6 @@
 using System;
 using System.Linq; // Count, Where
 using System.Windows.Forms; // Form
-using Oscilloscope;
 
 namespace Oscilloscope
 {
@@ -148,14 +147,14 @@ namespace Oscilloscope
                 uint SamplesOffset;
                 // Full 1000-sample chunks are read first; e.g. 2500 samples take offsets 0 and
                 // 1000, then the remaining 500 are read from offset 2000.
-                for (SamplesOffset = 0; SamplesOffset < NumRequestedSamplesPerChannel / 1000; SamplesOffset++)
+                for (SamplesOffset = 0; SamplesOffset < NumRequestedSamplesPerChannel / NumSamplesPerGetCommand; SamplesOffset++)
                 {
                     if (StopEvent.WaitOne(0))
                     {
                         return;
                     }
 
-                    if (Connection.CmdGetSamples(SamplesOffset * 1000, NumSamplesPerGetCommand, windowData.Samples) == false)
+                    if (Connection.CmdGetSamples(SamplesOffset * NumSamplesPerGetCommand, NumSamplesPerGetCommand, windowData.Samples) == false)
                     {
                         // error communicating with the board
 
@@ -168,9 +167,9 @@ namespace Oscilloscope
                 }
 
                 // Get remaining samples, if the maximum allowed number in a GetSamples is greater than the remaining samples
-                if (NumRequestedSamplesPerChannel % 1000 > 0)
+                if (NumRequestedSamplesPerChannel % NumSamplesPerGetCommand > 0)
                 {
-                    if (Connection.CmdGetSamples(NumRequestedSamplesPerChannel / 1000 * 1000, (ushort)(NumRequestedSamplesPerChannel % 1000),
+                    if (Connection.CmdGetSamples(NumRequestedSamplesPerChannel / NumSamplesPerGetCommand * NumSamplesPerGetCommand, (ushort)(NumRequestedSamplesPerChannel % NumSamplesPerGetCommand),
                         windowData.Samples) == false)
                     {
                         // error communicating with the board
