@@ -552,15 +552,13 @@ namespace Oscilloscope
 
         private void OnPanelOscilloscopePaint(object sender, PaintEventArgs e)
         {
-            Graphics graphics = e.Graphics;
-            graphics.DrawImage(Oscilloscope.DisplayBuffer, 0, 0,
+            e.Graphics.DrawImage(Oscilloscope.DisplayBuffer, 0, 0,
                                PanelOscilloscope.Width, PanelOscilloscope.Height);
         }
 
         private void OnPanelSignalGeneratorPaint(object sender, PaintEventArgs e)
         {
-            Graphics graphics = e.Graphics;
-            graphics.DrawImage(SignalGenerator.DisplayBuffer, 0, 0,
+            e.Graphics.DrawImage(SignalGenerator.DisplayBuffer, 0, 0,
                                PanelSignalGenerator.Width, PanelSignalGenerator.Height);
 
         }
@@ -575,7 +573,7 @@ namespace Oscilloscope
                 ToolStripProgressBarBuffer.Value = usage;
             }
             // The buffer bar is hidden whenever usage is -1, and updated only when usage changes.
-            ToolStripProgressBarBuffer.Visible = (usage != -1) ? true : false;
+            ToolStripProgressBarBuffer.Visible = usage != -1;
             
             Graphics graphics = PanelOscilloscope.CreateGraphics();
             graphics.DrawImage(Oscilloscope.DisplayBuffer, 0, 0, 
@@ -728,8 +726,7 @@ namespace Oscilloscope
             ToolStripMenuItemSettingsTargetV11.Click -= OnToolStripMenuItemTargetChanged;
             ToolStripMenuItemSettingsTargetV20.Click -= OnToolStripMenuItemTargetChanged;
 
-            MercurioVersion MercurioVersion = (MercurioVersion) ToolStripComboBoxTarget.SelectedIndex;
-            switch (MercurioVersion)
+            switch ((MercurioVersion) ToolStripComboBoxTarget.SelectedIndex)
             {
                 case MercurioVersion.V11:
                     ToolStripMenuItemSettingsTargetV11.Checked = true;
@@ -766,9 +763,8 @@ namespace Oscilloscope
         private void OnToolStripMenuItemTargetChanged(object sender, EventArgs e)
         {
             ToolStripMenuItem menuItem = sender as ToolStripMenuItem;
-            MercurioVersion MercurioVersion = (MercurioVersion) menuItem.Tag;
             int selectedIndex = 0;
-            switch (MercurioVersion)
+            switch ((MercurioVersion) menuItem.Tag)
             {
                 case MercurioVersion.V11:
                     ToolStripMenuItemSettingsTargetV20.Checked = false;
@@ -1255,9 +1251,7 @@ namespace Oscilloscope
                 ToolStripMenuItemSettingsTargetV20.Enabled = false;
                 ToolStripMenuItemHelpTargetInfo.Enabled = true;
                 ToolStripButtonTargetInfo.Enabled = true;
-                int selected = TabControlMain.SelectedIndex;
-
-                switch (selected)
+                switch (TabControlMain.SelectedIndex)
                 {
                     case 0:     
                         ToolStripButtonStart.Enabled = !OscilloscopeRunning;
@@ -1337,15 +1331,15 @@ namespace Oscilloscope
                             ShadowMemory.Target.RTLRevision).NumChannels;
                 // An index equal to the channel count is the final "trigger disabled" entry. A
                 // trigger channel that the new board lacks falls back to that entry.
-                if (ShadowMemory.InputTriggerChannel >= (int)numChannelsOsc)
+                if (ShadowMemory.InputTriggerChannel >= numChannelsOsc)
                 {
-                    ComboBoxTriggerChannel.SelectedIndex = (int)numChannelsOsc;
-                    ShadowMemory.InputTriggerChannel = (int)numChannelsOsc;
+                    ComboBoxTriggerChannel.SelectedIndex = numChannelsOsc;
+                    ShadowMemory.InputTriggerChannel = numChannelsOsc;
                 }
 
                 // The list starts with the four designer items. It is rebuilt only when the
                 // board's channel count differs, and the selections are then reset to channel 0.
-                if (CheckedListBoxInputChannel.Items.Count != (int)numChannelsOsc)
+                if (CheckedListBoxInputChannel.Items.Count != numChannelsOsc)
                 {
                     PopulateChannelControls();
                     LoadChannelStatus();

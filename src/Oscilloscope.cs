@@ -298,7 +298,7 @@ namespace Oscilloscope
                 }
             }
 
-            IndexTopList = (int[])NewIndexTop.Clone();
+            IndexTopList = NewIndexTop;
         }
 
         public int GetBufferUsage()
