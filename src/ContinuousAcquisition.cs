@@ -63,12 +63,12 @@ namespace Oscilloscope
     //-----------------------------------------------------------------------------
     public override void Run()
     {
-      short[] samples                                                                                     = new short[ContinuousAcquisition.NumSamplesPerGet];
-      Stopwatch stopWatch                                                                                 = new Stopwatch();
+      short[] samples = new short[ContinuousAcquisition.NumSamplesPerGet];
+      Stopwatch stopWatch = new Stopwatch();
 
       stopWatch.Start();
 
-      double effectiveSamplingTime                                                                        = this.SamplingTime;
+      double effectiveSamplingTime = this.SamplingTime;
 
       if (this.Connection.CmdStartContinuousAcquisition(this.ChannelList, this.SamplingTime, ref effectiveSamplingTime) == false)
       {

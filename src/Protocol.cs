@@ -84,9 +84,8 @@ namespace Oscilloscope
             {
                 SerialPort.Close();
             }
-            // Clearing the field means a later Send or Receive throws InvalidOperationException?
-            // No: calling on a null field throws NullReferenceException, which none of the catches
-            // handle.
+            // With the field cleared, a later Send or Receive throws NullReferenceException, which
+            // none of their catches handle.
             SerialPort = null;
         }
 
