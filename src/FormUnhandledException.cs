@@ -81,8 +81,6 @@ namespace Oscilloscope
                     textWriter.WriteLine(ResourceMain.ErrorLocation);
                     textWriter.WriteLine("--------------------------------------------------------------------------------");
                     textWriter.WriteLine(TextBoxErrorLocation.Text);
-
-                    textWriter.Close();
                 }
 
                 MessageBox.Show(ResourceMain.TextFileSavedSuccessfuly, ResourceMain.TextFileSavedSucessfulyCaption, MessageBoxButtons.OK, MessageBoxIcon.Information);
