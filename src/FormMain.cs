@@ -833,7 +833,7 @@ namespace Oscilloscope
             }
             // Custom colours are kept even when the dialog is cancelled.
             preferencesDialog.CustomColorList.CopyTo(ShadowMemory.CustomColorList, 0);
-            for (int i = 0; i < 16; ++i)
+            for (int i = 0; i < FormPreferences.NumCustomColors; ++i)
             {
                 baseKey.SetValue("CustomColors" + i, ShadowMemory.CustomColorList[i].ToArgb());
             }
@@ -1011,11 +1011,11 @@ namespace Oscilloscope
                 int value = Convert.ToInt32(baseKey.GetValue("SignalGeneratorColors" + i));
                 ShadowMemory.SignalGeneratorColorList[i] = Color.FromArgb(value);
             }
-            for (int i = 0; i < 16; ++i)
+            for (int i = 0; i < FormPreferences.NumCustomColors; ++i)
             {
                 if (baseKey.GetValue("CustomColors" + i) == null)
                 {
-                    ShadowMemory.CustomColorList = Enumerable.Repeat(Color.White, 16).ToArray();
+                    ShadowMemory.CustomColorList = Enumerable.Repeat(Color.White, FormPreferences.NumCustomColors).ToArray();
                     break;
                 }
                 int value = Convert.ToInt32(baseKey.GetValue("CustomColors" + i));

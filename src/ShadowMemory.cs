@@ -35,7 +35,7 @@ namespace Oscilloscope
         /// <summary>
         /// Sixteen slots, matching the custom colour list of the standard Windows colour dialog.
         /// </summary>
-        public Color[] CustomColorList = new Color[16];
+        public Color[] CustomColorList = new Color[FormPreferences.NumCustomColors];
         public ShadowMemory()
         {
         }
