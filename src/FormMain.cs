@@ -939,6 +939,9 @@ namespace Oscilloscope
             // target selectors are left as they were.
             ShadowMemory.Target.BoardMajor = Convert.ToByte(baseKey.GetValue("TargetMajor", "2"));
             ShadowMemory.Target.BoardMinor = Convert.ToByte(baseKey.GetValue("TargetMinor", "0"));
+            // The menu state is set here, and the channel lists are rebuilt by the
+            // UpdateControlsStatus after this call, once the stored channel settings are read.
+            ToolStripComboBoxTarget.SelectedIndexChanged -= OnToolStripComboBoxTargetChanged;
             if ((ShadowMemory.Target.BoardMajor == 1)
                 && (ShadowMemory.Target.BoardMinor == 1))
             {
@@ -957,6 +960,7 @@ namespace Oscilloscope
                 ToolStripMenuItemSettingsTargetV11.CheckOnClick = true;
                 ToolStripMenuItemSettingsTargetV20.CheckOnClick = false;
             }
+            ToolStripComboBoxTarget.SelectedIndexChanged += OnToolStripComboBoxTargetChanged;
             ToolStripMenuItemSettingsTargetV11.Tag = MercurioVersion.V11;
             ToolStripMenuItemSettingsTargetV20.Tag = MercurioVersion.V20;
 

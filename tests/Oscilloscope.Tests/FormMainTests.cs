@@ -24,6 +24,10 @@ namespace Oscilloscope.Tests
         public void SettingsAreWrittenAndRestoredAtTheNextStart()
         {
             FormMain form = Open();
+            var target = Field<ToolStripComboBox>(form, "ToolStripComboBoxTarget");
+            int originalTarget = target.SelectedIndex;
+            // A stored V1.1 rebuilds the channel lists at the next start, which must not reset channel 0.
+            target.SelectedIndex = 0;
             decimal amplitude = Field<NumericUpDown>(form, "NumericUpDownAmplitude").Value;
             object secByDiv = Field<DomainUpDown>(form, "DomainUpDownSecDiv").SelectedItem;
             Field<NumericUpDown>(form, "NumericUpDownAmplitude").Value = amplitude == 2.5m ? 3.5m : 2.5m;
@@ -37,6 +41,7 @@ namespace Oscilloscope.Tests
             Assert.Equal(changedSecByDiv, Field<DomainUpDown>(form, "DomainUpDownSecDiv").SelectedItem);
             Field<NumericUpDown>(form, "NumericUpDownAmplitude").Value = amplitude;
             Field<DomainUpDown>(form, "DomainUpDownSecDiv").SelectedItem = secByDiv;
+            Field<ToolStripComboBox>(form, "ToolStripComboBoxTarget").SelectedIndex = originalTarget;
             form.Close();
         }
 
